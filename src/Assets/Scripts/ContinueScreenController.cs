@@ -1,0 +1,80 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using TMPro;
+
+public class ContinueScreenController : MenuController {
+    [SerializeField] private int _reviveSeconds;
+    [SerializeField] private Image _timerImage;
+    [SerializeField] private GameObject _soCloseImage;
+
+    private float _currentTimer;
+    private bool _restarting;
+
+    private bool _unseenUnlockedStuff;
+
+    private bool _calledForReviveRV;
+    private bool _gotRewardFromAd;
+
+    protected override void OnEnable() {
+        IronSourceEvents.onRewardedVideoAdClosedEvent += OnRewardedVideoClosed;
+        IronSourceEvents.onRewardedVideoAdRewardedEvent += OnRewardReceived;
+
+        _currentTimer = _reviveSeconds;
+            bool rv = MonoSingleton<GameController>.Instance.ReviveAvailable  && IronSource.Agent.isRewardedVideoAvailable();
+        if (!rv) {
+            MonoSingleton<CanvasController>.Instance.TransitionToRaceCrashScreen();
+        }
+       
+
+        base.OnEnable();
+
+        _soCloseImage.SetActive(true);
+
+        _restarting = false;
+    }
+
+
+    private void OnRewardReceived(IronSourcePlacement placement) {
+        if (_calledForReviveRV) {
+            _gotRewardFromAd = true;
+            _calledForReviveRV = false;
+        }
+    }
+
+    private void OnRewardedVideoClosed() {
+        if (_gotRewardFromAd) {
+            _gotRewardFromAd = false;
+            Disable(() => {
+                MonoSingleton<CanvasController>.Instance.TransitionToRevivedGame();
+            });
+            
+        }
+    }
+    
+    private void Update() {
+        _currentTimer -= Time.deltaTime;
+        _timerImage.fillAmount = _currentTimer / _reviveSeconds;
+        if (_currentTimer <= 0) {
+            MonoSingleton<CanvasController>.Instance.TitleScreen.ShouldAutoPopLevelsBox = true;
+            Disable(() => {
+                MonoSingleton<CanvasController>.Instance.TransitionToRaceCrashScreen();
+            });
+        }
+    }
+    #region Button Events
+
+    public void ButtonContinue() {
+        _calledForReviveRV = true;
+        MonoSingleton<IronSourceController>.Instance.ShowContinueRewardedAd();
+    }
+
+    public void ButtonNoThanks() {
+        MonoSingleton<CanvasController>.Instance.TitleScreen.ShouldAutoPopLevelsBox = true;
+        Disable(() => {
+            MonoSingleton<CanvasController>.Instance.TransitionToRaceCrashScreen();
+        });
+    }
+
+    #endregion
+}

@@ -1,0 +1,147 @@
+using System;
+using TMPro;
+using UnityEngine;
+
+public class OfflineTimer : MenuController
+{
+    [SerializeField] private Material _spriteFlashMaterial;
+    [SerializeField] private TextMeshProUGUI _diamondsLabel;
+    [SerializeField] private TextMeshProUGUI _titleScreenDiamondsLabel;
+    [SerializeField] private TextMeshProUGUI _earnings;
+    [SerializeField] private GameObject _claimButton;
+    [SerializeField] private GameObject _TwoXclaimButton;
+    
+    private GameObject _prefabPreview;
+    private StoreItem _currentFifthDayPrize;
+    private bool _calledForRV;
+    private bool _gotRewardFromAd;
+    private int _currentReward;
+    
+    public int amountOfHours;
+    public int earned;
+    
+    public delegate void RewardEvent(int x);
+    public static event RewardEvent OnRewardClaimed;
+
+    protected override void Awake()
+    {
+        if (!ShouldEnable())
+        {
+            gameObject.SetActive(false);
+        }
+        
+        base.Awake();
+    }
+
+    public void OnRewardReceived(IronSourcePlacement placement)
+    {
+        if (_calledForRV)
+        {
+            _gotRewardFromAd = true;
+            _calledForRV = false;
+        }
+    }
+
+    public void OnRewardedVideoClosed()
+    {
+        if (_gotRewardFromAd)
+        {
+            _gotRewardFromAd = false;
+            _TwoXclaimButton.SetActive(false);
+            ExecuteReward(false);
+        }
+    }
+    
+    private void FakeSplashScreenOpened()
+    {
+        _prefabPreview.SetActive(false);
+    }
+
+    private void FakeSplashScreenClosed()
+    {
+        _prefabPreview.SetActive(true);
+    }
+
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        
+        IronSourceEvents.onRewardedVideoAdClosedEvent += OnRewardedVideoClosed;
+        IronSourceEvents.onRewardedVideoAdRewardedEvent += OnRewardReceived;
+        FakeSplashScreenController.OnOpen += FakeSplashScreenOpened;
+        FakeSplashScreenController.OnClose += FakeSplashScreenClosed;
+    }
+    
+    private void OnDisable()
+    {
+        IronSourceEvents.onRewardedVideoAdClosedEvent -= OnRewardedVideoClosed;
+        IronSourceEvents.onRewardedVideoAdRewardedEvent -= OnRewardReceived;
+        FakeSplashScreenController.OnOpen -= FakeSplashScreenOpened;
+        FakeSplashScreenController.OnClose -= FakeSplashScreenClosed;
+    }
+
+    private void ExecuteReward(bool isDailyReward = true)
+    {
+        int currentCoin = PersistenceEngine.Instance.Currency;
+        var _ = amountOfHours * PersistenceEngine.Instance.Offline;
+        PersistenceEngine.Instance.Currency += amountOfHours * PersistenceEngine.Instance.Offline;
+        int newCoin = PersistenceEngine.Instance.Currency;
+        
+        Disable(() =>
+            {
+                CanvasController.Instance.TransitionToTitleScreen();
+                ScoreController.Instance.AnimateLabelCount(currentCoin, newCoin, _titleScreenDiamondsLabel, 0);
+                CanvasController.Instance.CurrencyAnimation.Animate(0);
+            });
+    }
+
+    private void ExecuteReward2(bool isDailyReward = true)
+    {
+        int currentCoin = PersistenceEngine.Instance.Currency;
+        var _ = amountOfHours * PersistenceEngine.Instance.Offline;
+        PersistenceEngine.Instance.Currency += amountOfHours * (2 * PersistenceEngine.Instance.Offline);
+        int newCoin = PersistenceEngine.Instance.Currency;
+        
+        Disable(() =>
+        {
+            CanvasController.Instance.TransitionToTitleScreen();
+            ScoreController.Instance.AnimateLabelCount(currentCoin, newCoin, _titleScreenDiamondsLabel, 0);
+            CanvasController.Instance.CurrencyAnimation.Animate(0);
+        });
+    }
+
+    DateTime TimeNow() => DateTime.Now;
+    
+    public void ButtonClaim()
+    {
+        ExecuteReward();
+        PersistenceEngine.Instance.LastOnGame = DateTime.Now;
+    }
+
+    public void ButtonClose()
+    {
+        Disable(() => { CanvasController.Instance.TransitionToTitleScreen();});
+    }
+
+    public bool ShouldEnable()
+    {
+        DateTime openDate = DateTime.Now;
+        DateTime switchDate = PersistenceEngine.Instance.LastOnGame;
+
+        TimeSpan timeDifference = openDate - switchDate;
+        if (timeDifference.Hours >= 1)
+        {
+            amountOfHours = timeDifference.Hours;
+            earned = amountOfHours * UpgradeManager.Instance.CurrOfflines;
+            _earnings.text = "$" + earned;
+            return true;
+        }
+        return false;
+    }
+    
+    public void ButtonRewardVideo()
+    {
+        _calledForRV = true;
+        IronSourceController.Instance.ShowDailyRewardRewardedAd();
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using TMPro;
+
+public class LeaderboardPosInfo : MonoBehaviour {
+
+    public TextMeshProUGUI name, score;
+
+}

@@ -1,0 +1,24 @@
+using DG.Tweening;
+using UnityEngine;
+using TMPro;
+
+public class ThemesScreenController : MenuController
+{
+	protected override void OnEnable()
+    {
+		base.OnEnable();
+		MonoSingleton<StoreController>.Instance.UpdateStore();
+	}
+
+	#region Buttons
+	/// <summary>
+	/// 'Close' button
+	/// </summary>
+	public void ButtonBack()
+	{
+		Disable(()=>{
+			MonoSingleton<CanvasController>.Instance.TransitionToTitleScreen();
+		});
+	}
+	#endregion
+}

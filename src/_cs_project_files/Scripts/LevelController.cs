@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class LevelController : MonoSingleton<LevelController> {
+	public int CurrentLevel;
+	public int LevelLength = 30; // in game meters per race
+
+	void OnEnable() {
+        GameController.OnReset += OnReset;
+    }
+
+    void OnDisable() {
+        GameController.OnReset -= OnReset;
+    }
+
+    private void OnReset() {
+		CurrentLevel = MonoSingleton<PersistenceEngine>.Instance.Level;
+		LevelInfo ();
+		MonoSingleton<TrackManager>.Instance.New ();
+		MonoSingleton<RacersManager>.Instance.RaceSetup ();
+    }
+
+	public void OnStart()
+    {
+ 
+    }
+
+	public void LevelInfo() {
+		LevelLength = 30;
+	}
+}
