@@ -240,7 +240,7 @@ public class TitleScreenController : MenuController
             _levelCompleteLabel.gameObject.transform.localScale = Vector3.zero;
         }
         GameController.Instance.Mode = GameMode.Levels;
-        _levelDescription.text = LevelsModeController.Instance.CurrentLevelDescription;
+        _levelDescription.text = LevelController.Instance.CurrentLevelDescription;
     }
 
     private void SetupEndlessMode()
@@ -495,6 +495,7 @@ public class TitleScreenController : MenuController
 		shareSheet.AttachScreenShot();
 
 		NPBinding.UI.SetPopoverPointAtLastTouchPosition();
+		NPBinding.Sharing.ShowView(shareSheet, FinishedSharing);
         if (_expandableMenu.Opened)
         {
             _expandableMenu.OnButtonPress();

@@ -134,9 +134,11 @@ public class ScoreController : MonoSingleton<ScoreController>
         for (int x = 0; x < frames; x++)
         {
             originalAmount += amountPerFrame;
+            label.text = "$" + originalAmount;
 
             yield return null;
         }
+        label.text = "$" + to;
     }
 
     public void AnimateLabelCount(int from, int to, TextMeshProUGUI label, float delay = 0.0f)

@@ -142,7 +142,7 @@ private void OpenDailyRewardScreen() {
     }
 
     public void TransitionToGameOverScreen() {
-        ManageScreens(_raceCrashScreen);
+        ManageScreens(_continueScreen);
     }
 
     public void TransitionToRaceEndScreen() {
@@ -167,7 +167,7 @@ private void OpenDailyRewardScreen() {
     public void TransitionToGame2() {
 
      
-        StartCoroutine(ManageScreens(_gameplayScreen));
+        StartCoroutine(ManageScreens(_gameplayScreen, 0.5f));
         _gameController.StartGame();
         IdleCheck.Enabled = false;
     }

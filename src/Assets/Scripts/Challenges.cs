@@ -1,6 +1,5 @@
 using UnityEngine;
 using VoxelBusters.NativePlugins;
-using UnityEngine.SocialPlatforms;
 
 public class Challenges : MonoSingleton<Challenges> {
 

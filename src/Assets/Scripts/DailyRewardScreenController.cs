@@ -125,7 +125,7 @@ public class DailyRewardScreenController : MenuController {
 
             if (MonoSingleton<PersistenceEngine>.Instance.DailyRewardPosition % 5 == 4) {
                 var prize = _fifthDayPrizes[MonoSingleton<PersistenceEngine>.Instance.DailyRewardPosition / 5];
-                if(prize.ItemType == StoreItem.Type.PetBG) {
+                if(prize.ItemType == StoreItem.Type.Bike) {
                     MonoSingleton<NotificationsController>.Instance.ScheduleDailyRewardNotification(0);
                 }else {
                     MonoSingleton<NotificationsController>.Instance.ScheduleDailyRewardNotification(-1);

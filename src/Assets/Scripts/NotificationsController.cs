@@ -42,7 +42,7 @@ public class NotificationsController : MonoSingleton<NotificationsController> {
 		else
 		{
 			MonoSingleton<PersistenceEngine>.Instance.DailyRewardNotificationOpenCount++;
-			GameAnalytics.NewDesignEvent("Notification:OfflineEarning:" + MonoSingleton<PersistenceEngine>.Instance.DailyRewardNotificationOpenCount);
+			GameAnalytics.NewDesignEvent("Notification:DailyReward:" + MonoSingleton<PersistenceEngine>.Instance.DailyRewardNotificationOpenCount);
 		}
 
 
@@ -122,7 +122,7 @@ public class NotificationsController : MonoSingleton<NotificationsController> {
 		}
 
         int hours = finalFire / 60 / 60;
-		int offlineRate = (int)Math.Ceiling(MonoSingleton<UpgradeManager>.Instance.CurrOfflines * hours);
+		int offlineRate = (int)Math.Ceiling((double)MonoSingleton<UpgradeManager>.Instance.CurrOfflines * hours);
 
         string message = "Your Earnings are now available! Come and collect your $ " + offlineRate + "!";
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using UnityEngine.Networking;
 
 /// <summary>
 /// The Simple Localization helper class allows us to detect which Country-based Language we should show the user.

@@ -6,9 +6,10 @@ public static class IdleCheck
     private static bool _enabled;
     public static bool Enabled { get { return _enabled; } set { _enabled = value; } }
     private static float _lastAction;
-    public static bool IsIdle { get { if (!Enabled) { return false; } return false; } }
+    public static bool IsIdle { get { if (!Enabled) { return false; } return Time.realtimeSinceStartup - _lastAction > Timeout; } }
 
     public static void ReportAction()
     {
+        _lastAction = Time.realtimeSinceStartup;
     }
 }

@@ -53,7 +53,7 @@ public class AnalyticsEvents : MonoSingleton<AnalyticsEvents>
         }
         else
         {   
-            int x = MonoSingleton<LevelsModeController>.Instance.CurrentLevel;
+            int x = MonoSingleton<LevelController>.Instance.CurrentLevel;
             GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "LevelsMode", x.ToString());
         }
     }

@@ -4,6 +4,8 @@ public class LevelController : MonoSingleton<LevelController> {
 	public int CurrentLevel;
 	public int LevelLength = 30; // in game meters per race
 
+	public string CurrentLevelDescription { get { return "LEVEL " + (CurrentLevel + 1); } }
+
 	void OnEnable() {
         GameController.OnReset += OnReset;
     }
@@ -21,7 +23,8 @@ public class LevelController : MonoSingleton<LevelController> {
 
 	public void OnStart()
     {
- 
+		CurrentLevel = MonoSingleton<PersistenceEngine>.Instance.Level;
+		LevelInfo ();
     }
 
 	public void LevelInfo() {

@@ -48,7 +48,7 @@ public class OfflineTimer : MenuController
         {
             _gotRewardFromAd = false;
             _TwoXclaimButton.SetActive(false);
-            ExecuteReward(false);
+            ExecuteReward2(false);
         }
     }
     
@@ -84,7 +84,7 @@ public class OfflineTimer : MenuController
     {
         int currentCoin = PersistenceEngine.Instance.Currency;
         var _ = amountOfHours * PersistenceEngine.Instance.Offline;
-        PersistenceEngine.Instance.Currency += amountOfHours * PersistenceEngine.Instance.Offline;
+        PersistenceEngine.Instance.Currency += earned;
         int newCoin = PersistenceEngine.Instance.Currency;
         
         Disable(() =>
@@ -99,7 +99,7 @@ public class OfflineTimer : MenuController
     {
         int currentCoin = PersistenceEngine.Instance.Currency;
         var _ = amountOfHours * PersistenceEngine.Instance.Offline;
-        PersistenceEngine.Instance.Currency += amountOfHours * (2 * PersistenceEngine.Instance.Offline);
+        PersistenceEngine.Instance.Currency += 2 * earned;
         int newCoin = PersistenceEngine.Instance.Currency;
         
         Disable(() =>

@@ -1,7 +1,6 @@
 using System;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 public class UnlockedPopUp : MonoSingleton<UnlockedPopUp> {
     public StoreItem Item;
@@ -55,7 +54,7 @@ public class UnlockedPopUp : MonoSingleton<UnlockedPopUp> {
 
     public void changeToNew()
     {
-        if (Item.ItemType == StoreItem.Type.Skateboard)
+        if (Item.ItemType == StoreItem.Type.Bike)
         {
             PersistenceEngine.Instance.ChosenItem = Item.Name;
         }

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public struct StoreItemData
+{
+    public int RVCounter;
+    public bool Locked;
+}

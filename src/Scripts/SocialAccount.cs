@@ -1,0 +1,7 @@
+public enum SocialAccount
+{
+    Facebook,
+    Twitter,
+    Instagram,
+    Snapchat
+}

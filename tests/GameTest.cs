@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the game afresh, on a fresh data folder, as the start does, and fails on any error the game logs.
+public abstract class GameTest : IDisposable
+{
+    protected readonly string DataFolder = Path.Combine(Path.GetTempPath(), "tricks-test-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Directory.CreateDirectory(DataFolder);
+        Environment.SetEnvironmentVariable("TRICKS_DATA", DataFolder);
+        Environment.SetEnvironmentVariable("TRICKS_ADFILL", null);
+        Host.Echo = false;
+        Restart();
+    }
+
+    // Starts the game again on the same data folder, as the player does after closing it.
+    protected void Restart()
+    {
+        TricksScene.Load();
+    }
+
+    protected void Do(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            Commands.Run(command);
+        }
+    }
+
+    protected static bool Printed(string text)
+    {
+        return Host.Lines.Any(line => line.Contains(text));
+    }
+
+    protected static int CountPrinted(string text)
+    {
+        return Host.Lines.Count(line => line.Contains(text));
+    }
+
+    public void Dispose()
+    {
+        string[] errors = Host.Errors.ToArray();
+        Host.UnloadScene();
+        Directory.Delete(DataFolder, true);
+        Assert.Empty(errors);
+    }
+}
