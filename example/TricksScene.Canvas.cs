@@ -84,7 +84,7 @@ public static partial class TricksScene
         var soClose = Label("So close", ct, "So close! Revive?");
         var contB = Btn("Continue", ct, cont.ButtonContinue, ae.ButtonContinue);
         var noB = Btn("NoThanks", ct, cont.ButtonNoThanks, ae.ButtonNoThanks);
-        Set(cont, "_reviveSeconds", 5, "_timerImage", Img("Timer", ct), "_soCloseImage", soClose.gameObject, "_buttonsAndLabels", Ts(contB, noB));
+        Set(cont, "_reviveSeconds", 5, "_timerImage", Img("Timer", ct), "_soCloseImage", soClose.gameObject);
 
         var header = Obj("StoreHeader", canvas);
         Label("Store title", header.transform, "STORE");
@@ -104,7 +104,7 @@ public static partial class TricksScene
         var sVideoLabel = Label("Video reward", sVideo.transform, "+$100");
         var sOffer = Btn("Offerwall", st, ss.ButtonOfferwall);
         var sClose = Btn("Close", st, ss.ButtonBack);
-        Set(ss, "_currencyLabel", sCoins, "_videoText", sVideoLabel, "_shopHeader", header, "_buttonsAndLabels", Ts(sCoins, sVideo, sOffer, sClose));
+        Set(ss, "_currencyLabel", sCoins, "_videoText", sVideoLabel, "_shopHeader", header);
         Set(store, "_items", bikes, "_items2", riders, "_guiItemPrefab", StoreItemPrefab(), "_itemsParent", bikesContent, "_itemsParent2", ridersContent,
             "_bikesScroll", bikesScroll, "_ridersScroll", ridersScroll, "_bikesUnderline", Img("Underline", bikesTab.transform).gameObject,
             "_ridersUnderline", Img("Underline", ridersTab.transform).gameObject);
@@ -130,8 +130,7 @@ public static partial class TricksScene
             "_dayOneDone", new Sprite(), "_dayTwoDone", new Sprite(), "_dayThreeDone", new Sprite(), "_dayFourDone", new Sprite(), "_dayFiveDone", new Sprite(),
             "_claimButton", claim, "_rewardedVideoButton", dDouble, "_closeButton", dClose.AddComponent<ButtonFader>(),
             "_fifthDayPrizes", Array.FindAll(Concat(bikes, riders), i => i.UnlockBy == StoreItem.Unlock.DailyReward),
-            "_itemUnlockedBallParent", Obj("UnlockedItem", dt).transform, "_itemUnlockedText", banner, "_dailyRewardBox", box, "_closePanel", closePanel,
-            "_buttonsAndLabels", Ts(dCoins, box, claim));
+            "_itemUnlockedBallParent", Obj("UnlockedItem", dt).transform, "_itemUnlockedText", banner, "_dailyRewardBox", box, "_closePanel", closePanel);
 
         var off = Screen<OfflineTimer>("OfflineEarnings");
         var ot = off.transform;
@@ -141,11 +140,11 @@ public static partial class TricksScene
         var oDouble = Btn("Double", ot, off.ButtonRewardVideo);
         var oClose = Btn("Close", ot, off.ButtonClose);
         Set(off, "_spriteFlashMaterial", new Material { name = "SpriteFlash" }, "_diamondsLabel", earnings, "_titleScreenDiamondsLabel", coins,
-            "_earnings", earnings, "_claimButton", oClaim, "_TwoXclaimButton", oDouble, "_buttonsAndLabels", Ts(earnings, oClaim, oDouble, oClose));
+            "_earnings", earnings, "_claimButton", oClaim, "_TwoXclaimButton", oDouble);
 
         var noRV = Screen<NoRVScreenController>("NoVideo");
         Label("No video", noRV.transform, "No video available right now");
-        Set(noRV, "_buttonsAndLabels", Ts(Btn("OK", noRV.transform, cc.HideNoRVWindow)));
+        Btn("OK", noRV.transform, cc.HideNoRVWindow);
 
         // Race end (leaderboard of 10, Next opens the reward popup), race crash, gameplay HUD, processing.
         var re = Screen<RaceEndScreenController>("RaceEnd");
@@ -167,7 +166,7 @@ public static partial class TricksScene
         var reDouble = Btn("Double", popUp.transform, re.ButtonRewardVideo);
         popUp.SetActive(false);
         Set(re, "popUp", popUp, "leaderboardObjects", rows, "_rewardLabelAmount", Label("Double amount", reDouble.transform, ""),
-            "_rewardLabelAmount1", Label("Collect amount", collect.transform, ""), "_buttonsAndLabels", Ts(re.winningsT, next),
+            "_rewardLabelAmount1", Label("Collect amount", collect.transform, ""),
             "playerNames", new[] { "Max", "Lena", "Kai", "Zoe", "Finn", "Mia", "Leo", "Ava", "Noah", "Ivy", "Sam", "Rosa" });
 
         var rc = Screen<RaceCrashScreenController>("RaceCrash");
@@ -177,7 +176,7 @@ public static partial class TricksScene
         var rcCollect = Btn("Collect", rct, rc.ButtonClaim);
         var rcDouble = Btn("Double", rct, rc.ButtonRewardVideo);
         Set(rc, "_rewardLabel", reward, "_rewardLabelAmount", Label("Double amount", rcDouble.transform, ""),
-            "_rewardLabelAmount1", Label("Collect amount", rcCollect.transform, ""), "_buttonsAndLabels", Ts(reward, rcCollect, rcDouble));
+            "_rewardLabelAmount1", Label("Collect amount", rcCollect.transform, ""));
 
         var gameplay = Obj("Gameplay", canvas);
         screens.Add(gameplay);
@@ -252,7 +251,7 @@ public static partial class TricksScene
         Set(go, "_reviveSeconds", 5, "_scoreLabel", goScore, "_highscoreLabel", goBest, "_reviveCounterLabel", Txt("Seconds", beat.transform, "5"),
             "_reviveButton", revive, "_newHighscoreImage", Img("NewHighscore", g).gameObject, "_unlockNotice", notice, "_instructions", goHint,
             "_highscorePS", Host.Prefab(Obj("HighscoreParticles", null, typeof(ParticleSystem))), "_unlockImage", Img("UnlockImage", g).gameObject,
-            "_wiggleScript", notice.GetComponent<Wiggle>(), "_buttonsAndLabels", Ts(goScore, goBest, revive));
+            "_wiggleScript", notice.GetComponent<Wiggle>());
 
         var themes = Screen<ThemesScreenController>("Themes");
         var scroll = Obj("ThemesScroll", themes.transform, typeof(ScrollRect));
@@ -261,7 +260,7 @@ public static partial class TricksScene
         for (int i = 0; i < 3; i++) (items[i] = Img("Theme" + (i + 1), content).rectTransform).anchoredPosition = new Vector2(300 * i, 0);
         Set(scroll.AddComponent<ScrollSnapZoom>(), "_scrollPanelTransform", content, "_items", items, "_center", (RectTransform)Obj("Center", themes.transform).transform,
             "_scrollPanel", scroll.GetComponent<ScrollRect>());
-        Set(themes, "_buttonsAndLabels", Ts(Btn("Back", themes.transform, themes.ButtonBack)));
+        Btn("Back", themes.transform, themes.ButtonBack);
 
         // GDPR consent quiz: labels hold the English texts that SimpleLocalization translates.
         var gdpr = Obj("GDPR", canvas).AddComponent<GDPRScreenController>();
@@ -271,7 +270,7 @@ public static partial class TricksScene
         GameObject tick = null;
         Text Choice(string name, Transform p, string text, Action a) { var b = Btn(name, p, a); tick = Img("Tick", b.transform).gameObject; return Txt(name + " text", b.transform, text); }
         Set(gdpr, "_facebookController", fb, "_oneSignalController", oneSignal, "_tenjinController", tenjin, "_gameAnalyticsInitObject", gaObject,
-            "_ironSourceController", iron, "_mainWindow", win, "_buttonsAndLabels", Ts(win),
+            "_ironSourceController", iron, "_mainWindow", win, "_buttonsAndLabels", new Transform[0],
             "_step1", s1.gameObject, "_step1TitleText", Txt("Title", s1, "Welcome to Tricks"),
             "_step1Description1Text", Txt("Text", s1, "To comply with new privacy laws, we need to ask you the following questions."),
             "_step1Description2Text", Txt("Question", s1, "Are you over 16 years old?"),
@@ -304,8 +303,7 @@ public static partial class TricksScene
 
         Set(title, "_levelsModeButton", levelsB, "_endlessModeButton", endlessB, "_levelsBox", levelsBox, "_highscore", hs, "_currency", coins,
             "_levelDescription", levelDesc, "_levelCompleteLabel", levelDone, "_highscoreIcon", hsIcon, "_instructions", hm, "_expandableMenu", em,
-            "_scoreLabelT", lvl, "_plusCoinsLabel", plus, "_fakeSplashScreen", splash, "_storeNoticeDot", dot,
-            "_buttonsAndLabels", Ts(coins, hsIcon, hs, lvl, startB, storeB, gear, video, offerwall, ups));
+            "_scoreLabelT", lvl, "_plusCoinsLabel", plus, "_fakeSplashScreen", splash, "_storeNoticeDot", dot);
         Set(cc, "_titleScreenController", title, "_continueScreenController", cont, "_storeScreenController", ss, "_dailyRewardScreenController", dr,
             "_OfflineRewardScreenController", off, "_noRVScreenController", noRV, "_raceEndScreenController", re, "_raceCrashScreenController", rc,
             "_currencyEffect", currencyFx, "_gameplayScreen", gameplay, "_processingScreen", processing, "_gameController", gc, "_topBar", topBar);
@@ -314,6 +312,7 @@ public static partial class TricksScene
     static T Screen<T>(string name, bool active = false) where T : Component
     {
         var s = Obj(name, canvas).AddComponent<T>();
+        if (s is MenuController) Set(s, "_buttonsAndLabels", new Transform[0]); // nothing pops: screens change at once
         screens.Add(s.gameObject);
         s.gameObject.SetActive(active);
         return s;
@@ -352,8 +351,6 @@ public static partial class TricksScene
         l.text = text;
         return l;
     }
-
-    static Transform[] Ts(params object[] items) => Array.ConvertAll(items, o => o is GameObject g ? g.transform : ((Component)o).transform);
 
     static StoreItem[] Concat(StoreItem[] a, StoreItem[] b)
     {

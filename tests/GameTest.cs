@@ -16,6 +16,9 @@ public abstract class GameTest : IDisposable
         Directory.CreateDirectory(DataFolder);
         Environment.SetEnvironmentVariable("TRICKS_DATA", DataFolder);
         Environment.SetEnvironmentVariable("TRICKS_ADFILL", null);
+        Environment.SetEnvironmentVariable("TRICKS_REMOTE", Path.Combine(DataFolder, "remote.txt"));
+        Environment.SetEnvironmentVariable("LC_ALL", null);
+        Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
         Host.Echo = false;
         Restart();
     }
@@ -32,6 +35,27 @@ public abstract class GameTest : IDisposable
         {
             Commands.Run(command);
         }
+    }
+
+    // What the `screen` command prints: the active screens, then each visible label.
+    protected static string Screen()
+    {
+        int from = Host.Lines.Count;
+        Commands.Run("screen");
+        return string.Join("\n", Host.Lines.Skip(from));
+    }
+
+    protected static string ButtonsOnScreen()
+    {
+        int from = Host.Lines.Count;
+        Commands.Run("buttons");
+        return string.Join("\n", Host.Lines.Skip(from)) + ",";
+    }
+
+    // Claims the first daily reward of a fresh game and comes back to the title screen.
+    protected void ToTitle()
+    {
+        Do("wait 2", "click Claim", "wait 3", "click Close", "wait 2");
     }
 
     protected static bool Printed(string text)

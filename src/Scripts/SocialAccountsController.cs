@@ -64,6 +64,7 @@ public class SocialAccountsController : MonoSingleton<SocialAccountsController>
         string aux = string.Empty;
 
         _appVisiting = app;
+        _externalAppCalled = true;
 
         switch (app)
         {

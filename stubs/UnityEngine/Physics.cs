@@ -235,8 +235,8 @@ namespace UnityEngine
             }
         }
 
-        // Nearest solid box along the ray. A box the origin is inside of is not hit, as in Unity (a ray from a
-        // body's bottom face passes its own box), but a ray starting on a box's surface hits it at distance 0.
+        // Nearest solid (non-trigger) box along the ray. A box the origin is inside of is not hit, as in Unity (so a
+        // ray from a body's pivot passes its own box when the pivot is inside it); a ray starting on a surface hits.
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
         {
             hitInfo = default;

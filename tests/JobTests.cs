@@ -1,0 +1,137 @@
+using System;
+using System.IO;
+using UnityEngine;
+using VoxelBusters.NativePlugins;
+using Xunit;
+
+// One short test a job of the game, played through the scene the start builds.
+public class JobTests : GameTest
+{
+    [Fact]
+    public void StartShowsTheDailyRewardThenTheTitleWithCoinsHighscoreAndLevel()
+    {
+        Assert.True(Printed("[IronSource] init"));
+        Do("wait 2");
+        Assert.StartsWith("screen: TopBar, DailyReward", Screen());
+        Do("click Claim", "wait 3", "click Close", "wait 2");
+        string title = Screen();
+        Assert.StartsWith("screen: TopBar, Title", title);
+        Assert.Contains("Coins: $50", title);
+        Assert.Contains("Highscore: 0", title);
+        Assert.Contains("Level: LVL: 1", title);
+    }
+
+    [Fact]
+    public void UpgradesAreBoughtWithCoinsAtARisingPrice()
+    {
+        ToTitle();
+        PersistenceEngine.Instance.Currency = 200;
+        Do("click Speed");
+        Assert.Equal(150, PersistenceEngine.Instance.Currency);
+        Assert.Equal(1, PersistenceEngine.Instance.Speed);
+        Assert.Contains("Speed price: $65", Screen());
+        Do("click Offline", "click Offline");
+        Assert.Equal(35, PersistenceEngine.Instance.Currency);
+        Assert.Equal(2, PersistenceEngine.Instance.Offline);
+        Assert.Equal(6, UpgradeManager.Instance.CurrOfflines);
+        Do("click Boost");
+        Assert.Equal(0, PersistenceEngine.Instance.Boost);
+        Assert.Equal(35, PersistenceEngine.Instance.Currency);
+    }
+
+    [Fact]
+    public void DailyRewardIsClaimedDoubledByVideoAndTheNextOneScheduled()
+    {
+        Do("wait 2", "click Claim");
+        Assert.Equal(50, PersistenceEngine.Instance.Currency);
+        Assert.Equal(1, PersistenceEngine.Instance.DailyRewardPosition);
+        Assert.Contains(NotificationService.Scheduled, n => n.AlertBody.Contains("$100"));
+        Do("wait 1", "click Double", "wait 3");
+        Assert.Equal(100, PersistenceEngine.Instance.Currency);
+        Assert.StartsWith("screen: TopBar, Title", Screen());
+    }
+
+    [Fact]
+    public void ProgressSurvivesARestart()
+    {
+        ToTitle();
+        Do("click Tricks", "click Music");
+        Restart();
+        Do("wait 2");
+        Assert.Equal(0, PersistenceEngine.Instance.Currency);
+        Assert.Equal(1, PersistenceEngine.Instance.Tricks);
+        Assert.Equal(1, PersistenceEngine.Instance.DailyRewardPosition);
+        Assert.False(SettingsController.Instance.Music);
+        Assert.StartsWith("screen: TopBar, Title", Screen());
+    }
+
+    [Fact]
+    public void OpeningANotificationCountsIt()
+    {
+        Assert.Single(NotificationService.Scheduled);
+        Do("notify", "wait 1");
+        Assert.Equal(1, PersistenceEngine.Instance.OfflineEarningsNotificationOpenCount);
+        Assert.True(Printed("[GameAnalytics] design Notification:OfflineEarning:1"));
+    }
+
+    [Fact]
+    public void GdprQuizInTheEuAsksInTheCountrysLanguageAndConsentSwitchesTheServicesOn()
+    {
+        Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
+        Restart();
+        Do("wait 1");
+        string quiz = Screen();
+        Assert.Contains("PrivacyWindow", quiz.Split('\n')[0]);
+        Assert.Contains("Willkommen bei Tricks", quiz);
+        Assert.Contains("JA", quiz);
+        Assert.True(Printed("[UnityAnalytics] enabled False"));
+        Assert.True(Printed("[IronSource] setConsent False"));
+        Do("click Yes", "wait 1", "click Yes", "wait 1");
+        Assert.DoesNotContain("PrivacyWindow", Screen().Split('\n')[0]);
+        Assert.True(Printed("[UnityAnalytics] enabled True"));
+        Assert.True(UnityEngine.Object.FindObjectOfType<FacebookController>().enabled);
+        ToTitle();
+        Do("click Settings", "click Privacy", "wait 1");
+        Assert.Contains("PrivacyWindow", Screen().Split('\n')[0]);
+        Assert.False(UnityEngine.Object.FindObjectOfType<FacebookController>().enabled);
+    }
+
+    [Fact]
+    public void OutsideTheEuConsentIsGivenWithoutAQuizAndPrivacyIsHidden()
+    {
+        Do("wait 1");
+        Assert.DoesNotContain("PrivacyWindow", Screen().Split('\n')[0]);
+        Assert.True(Printed("[UnityAnalytics] enabled True"));
+        Assert.True(Printed("[IronSource] setConsent True"));
+        Assert.DoesNotContain(" Privacy,", ButtonsOnScreen());
+    }
+
+    [Fact]
+    public void LocalizationLeavesEnglishTextsInTheUk()
+    {
+        Environment.SetEnvironmentVariable("LANG", "en_GB.UTF-8");
+        Restart();
+        Do("wait 1");
+        string quiz = Screen();
+        Assert.Contains("PrivacyWindow", quiz.Split('\n')[0]);
+        Assert.Contains("Welcome to Tricks", quiz);
+    }
+
+    [Fact]
+    public void SettingsToggleRestoreShowTheLeaderboardAndOpenSocialAccounts()
+    {
+        ToTitle();
+        Do("click Settings", "click Music", "click Haptic");
+        Assert.False(SettingsController.Instance.Music);
+        Assert.Equal(0, PlayerPrefs.GetInt("Vibration", 1));
+        Do("click Restore", "wait 1", "click Leaderboard", "wait 1");
+        Assert.True(Printed("[Billing] RestorePurchases: 0 restored"));
+        Assert.True(Printed("[GameServices] Leaderboard"));
+        Do("click Instagram", "wait 2");
+        Assert.True(Printed("[Application] OpenURL instagram://user?username="));
+        Assert.True(Printed("[Application] OpenURL https://www.instagram.com/"));
+        Do("click Twitter", "pause", "wait 2", "resume", "wait 1");
+        Assert.True(Printed("[Application] OpenURL twitter://user?screen_name="));
+        Assert.False(Printed("[Application] OpenURL https://www.twitter.com/"));
+    }
+}
