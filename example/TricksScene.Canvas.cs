@@ -24,7 +24,7 @@ public static partial class TricksScene
         var coins = Label("Coins", t, "$0");
         var hsIcon = Img("HighscoreIcon", t);
         var hs = Label("Highscore", t, "0");
-        var lvl = Label("Level", t, "LVL: 1");
+        var lvl = Label("Race level", t, "LVL: 1");
         var levelsBox = Img("LevelsBox", t).gameObject;
         var levelDesc = Label("Level description", levelsBox.transform, "");
         var levelDone = Label("Level complete", t, "LEVEL COMPLETE!");
@@ -37,13 +37,13 @@ public static partial class TricksScene
         Label("Hint", t, "Hold to ride, hold in the air to flip");
         var dot = Label("Store notice", t, "!").gameObject;
         dot.AddComponent<GUIJump>();
-        var startB = Btn("Start", t, title.ButtonStart);
-        var storeB = Btn("Store", t, title.ButtonStore, ae.ButtonStore);
+        Btn("Start", t, title.ButtonStart);
+        Btn("Store", t, title.ButtonStore, ae.ButtonStore);
         var levelsB = Btn("Levels", t, title.ButtonLevelsMode, ae.ButtonLevelsMode);
         var endlessB = Btn("Endless", t, title.ButtonEndlessMode, ae.ButtonEndlessMode);
         var video = Btn("Video", t, title.ButtonPlus100RV);
         var plus = Label("Video reward", video.transform, "+$100");
-        var offerwall = Btn("Offerwall", t, title.ButtonOfferwall);
+        Btn("Offerwall", t, title.ButtonOfferwall);
         var gear = Btn("Settings", t);
         var em = gear.AddComponent<ExpandableMenu>();
         On(gear, em.OnButtonPress, ae.ButtonSettings);
@@ -82,8 +82,8 @@ public static partial class TricksScene
         var cont = Screen<ContinueScreenController>("Continue");
         var ct = cont.transform;
         var soClose = Label("So close", ct, "So close! Revive?");
-        var contB = Btn("Continue", ct, cont.ButtonContinue, ae.ButtonContinue);
-        var noB = Btn("NoThanks", ct, cont.ButtonNoThanks, ae.ButtonNoThanks);
+        Btn("Continue", ct, cont.ButtonContinue, ae.ButtonContinue);
+        Btn("NoThanks", ct, cont.ButtonNoThanks, ae.ButtonNoThanks);
         Set(cont, "_reviveSeconds", 5, "_timerImage", Img("Timer", ct), "_soCloseImage", soClose.gameObject);
 
         var header = Obj("StoreHeader", canvas);
@@ -102,8 +102,8 @@ public static partial class TricksScene
         ridersScroll.GetComponent<ScrollRect>().content = (RectTransform)ridersContent;
         var sVideo = Btn("Video", st, ss.ButtonPlus100RV);
         var sVideoLabel = Label("Video reward", sVideo.transform, "+$100");
-        var sOffer = Btn("Offerwall", st, ss.ButtonOfferwall);
-        var sClose = Btn("Close", st, ss.ButtonBack);
+        Btn("Offerwall", st, ss.ButtonOfferwall);
+        Btn("Close", st, ss.ButtonBack);
         Set(ss, "_currencyLabel", sCoins, "_videoText", sVideoLabel, "_shopHeader", header);
         Set(store, "_items", bikes, "_items2", riders, "_guiItemPrefab", StoreItemPrefab(), "_itemsParent", bikesContent, "_itemsParent2", ridersContent,
             "_bikesScroll", bikesScroll, "_ridersScroll", ridersScroll, "_bikesUnderline", Img("Underline", bikesTab.transform).gameObject,
@@ -138,7 +138,7 @@ public static partial class TricksScene
         var earnings = Label("Earnings", ot, "$0");
         var oClaim = Btn("Claim", ot, off.ButtonClaim);
         var oDouble = Btn("Double", ot, off.ButtonRewardVideo);
-        var oClose = Btn("Close", ot, off.ButtonClose);
+        Btn("Close", ot, off.ButtonClose);
         Set(off, "_spriteFlashMaterial", new Material { name = "SpriteFlash" }, "_diamondsLabel", earnings, "_titleScreenDiamondsLabel", coins,
             "_earnings", earnings, "_claimButton", oClaim, "_TwoXclaimButton", oDouble);
 
@@ -159,7 +159,7 @@ public static partial class TricksScene
             info.score = Label("#" + (i + 1) + " score", rows[i].transform, "");
         }
         re.winningsT = Label("Winnings", rt, "");
-        var next = Btn("Next", rt, re.NextButton);
+        Btn("Next", rt, re.NextButton);
         var popUp = Obj("RewardPopup", rt);
         screens.Add(popUp);
         var collect = Btn("Collect", popUp.transform, re.ButtonClaim);
@@ -267,6 +267,8 @@ public static partial class TricksScene
         var win = Obj("PrivacyWindow", gdpr.transform);
         screens.Add(win);
         Transform s1 = Obj("Step1", win.transform).transform, s2 = Obj("Step2", win.transform).transform, s3 = Obj("Step3", win.transform).transform;
+        var close = Btn("Close", win.transform, gdpr.ButtonClose);
+        close.SetActive(false); // shown once the quiz has been answered
         GameObject tick = null;
         Text Choice(string name, Transform p, string text, Action a) { var b = Btn(name, p, a); tick = Img("Tick", b.transform).gameObject; return Txt(name + " text", b.transform, text); }
         Set(gdpr, "_facebookController", fb, "_oneSignalController", oneSignal, "_tenjinController", tenjin, "_gameAnalyticsInitObject", gaObject,
@@ -288,8 +290,7 @@ public static partial class TricksScene
             "_step3YesText", Choice("Yes", s3, "YES", gdpr.ButtonStep3Yes), "_step3YesTick", tick,
             "_step3NoText", Choice("No", s3, "NO", gdpr.ButtonStep3No), "_step3NoTick", tick,
             "_step3MoreInfoText", Choice("MoreInfo", s3, "More Info", gdpr.ButtonMoreInfo),
-            "_closeButton", Btn("Close", win.transform, gdpr.ButtonClose));
-        win.transform.Find("Close").gameObject.SetActive(false); // shown once the quiz has been answered
+            "_closeButton", close);
         Set(ssc, "_toggleMusicButton", music.GetComponent<Button>(), "_toggleHapticButton", haptic.GetComponent<Button>(),
             "_hapticOnSprite", new Sprite(), "_hapticOffSprite", new Sprite(), "_privacyButton", privacy, "_privacyController", gdpr);
 

@@ -18,7 +18,7 @@ public class JobTests : GameTest
         Assert.StartsWith("screen: TopBar, Title", title);
         Assert.Contains("Coins: $50", title);
         Assert.Contains("Highscore: 0", title);
-        Assert.Contains("Level: LVL: 1", title);
+        Assert.Contains("Race level: LVL: 1", title);
     }
 
     [Fact]
@@ -133,5 +133,81 @@ public class JobTests : GameTest
         Do("click Twitter", "pause", "wait 2", "resume", "wait 1");
         Assert.True(Printed("[Application] OpenURL twitter://user?screen_name="));
         Assert.False(Printed("[Application] OpenURL https://www.twitter.com/"));
+    }
+
+    [Fact]
+    public void OfflineEarningsAfterAnHourAwayAreDoubledByVideoOrClaimed()
+    {
+        ToTitle();
+        PersistenceEngine.Instance.LastOnGame = DateTime.Now.AddHours(-3);
+        Restart();
+        Do("wait 2");
+        string away = Screen();
+        Assert.StartsWith("screen: TopBar, OfflineEarnings", away);
+        Assert.Contains("Earnings: $6", away);
+        Do("click Double", "wait 3");
+        Assert.Equal(62, PersistenceEngine.Instance.Currency);
+        Assert.StartsWith("screen: TopBar, Title", Screen());
+        Restart();
+        Do("wait 2", "click Claim", "wait 2");
+        Assert.Equal(68, PersistenceEngine.Instance.Currency);
+        Restart();
+        Do("wait 2");
+        Assert.StartsWith("screen: TopBar, Title", Screen());
+    }
+
+    [Fact]
+    public void TitleExtrasFollowTheRemoteModeAndOfferVideoShareOfferwallAndUnpaidRemoveAds()
+    {
+        File.WriteAllText(Path.Combine(DataFolder, "remote.txt"), "LevelsMode=true\nStartWithLevelsMode=true\n");
+        Restart();
+        ToTitle();
+        Assert.Contains("Level description: LEVEL 1", Screen());
+        Do("click Endless");
+        Assert.Equal(GameMode.Endless, GameController.Instance.Mode);
+        Do("click NoAds", "wait 2");
+        Assert.True(Printed("[Billing] BuyProduct tricksremoveads: failed"));
+        Assert.True(SettingsController.Instance.Ads);
+        Do("click Video", "wait 3");
+        Assert.Equal(150, PersistenceEngine.Instance.Currency);
+        Do("click Share", "wait 1", "click Offerwall", "wait 2");
+        Assert.True(Printed("[Sharing] ShowView \"0 in #Tricks. My Level is 0\""));
+        Assert.True(Printed("[IronSource] showOfferwall"));
+    }
+
+    [Fact]
+    public void AdsShowTheBannerAndInterstitialsWhenIdleOrBackFromTheBackground()
+    {
+        ToTitle();
+        Assert.True(IronSource.Agent.BannerVisible);
+        Do("pause", "resume", "wait 3");
+        Assert.True(Printed("[IronSource] showInterstitial Focus"));
+        Do("wait 62");
+        Assert.True(Printed("[IronSource] showInterstitial Idle"));
+    }
+
+    [Fact]
+    public void WithoutFillTheNoVideoWindowShows()
+    {
+        Environment.SetEnvironmentVariable("TRICKS_ADFILL", "0");
+        ToTitle();
+        Do("click Store", "wait 1", "click Video", "wait 1");
+        Assert.Contains("NoVideo", Screen().Split('\n')[0]);
+        Do("click OK");
+        Assert.DoesNotContain("NoVideo", Screen().Split('\n')[0]);
+        Assert.Equal(50, PersistenceEngine.Instance.Currency);
+    }
+
+    [Fact]
+    public void AnalyticsEventsGoOutAndMilestonesReachFacebookAndTenjin()
+    {
+        ToTitle();
+        Assert.True(Printed("[Facebook] LogAppEvent Daily_Reward"));
+        Assert.True(Printed("[Tenjin] SendEvent Daily_Reward"));
+        Do("click Store", "wait 1");
+        Assert.True(Printed("[GameAnalytics] design Button:Store"));
+        Do("click Video", "wait 3");
+        Assert.True(Printed("[Facebook] LogAppEvent rewarded_video_completed number=1"));
+        Assert.True(Printed("[Tenjin] SendEvent rewarded_video_completed1"));
     }
 }

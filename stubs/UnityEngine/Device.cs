@@ -10,7 +10,7 @@ namespace UnityEngine
     public static class Time
     {
         const float Step = 1f / 60f;
-        static double t, ut;
+        static double t, ut, rt; // rt: real time since the process started, kept across scene loads
         static float dt, udt, scale = 1f, fdt = 0.02f;
         internal static bool inFixed;
         internal static double fixedTime;
@@ -26,13 +26,13 @@ namespace UnityEngine
         public static float timeScale { get => scale; set => scale = Math.Max(0f, value); }
         public static float time => (float)timeAsDouble;
         public static float unscaledTime => (float)ut;
-        public static float realtimeSinceStartup => (float)ut;
+        public static float realtimeSinceStartup => (float)rt;
         public static float timeSinceLevelLoad => (float)t;
         internal static void Advance()
         {
             frameCount++;
             udt = Step; dt = Step * scale;
-            ut = frameCount / 60.0; t += dt;
+            ut = frameCount / 60.0; t += dt; rt += Step;
         }
         internal static void Clear()
         {

@@ -45,6 +45,8 @@ namespace UnityEngine
         }
         public static void UnloadScene()
         {
+            // As Unity does, every object of the unloaded scene is disabled first (OnDisable unsubscribes the scripts' static events).
+            foreach (var t in All<Transform>().Where(t => t.parent == null).ToArray()) t.gameObject.SetActive(false);
             foreach (var go in Engine.objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             foreach (var o in Engine.others) o.destroyed = true;
             Engine.objects.Clear(); Engine.comps.Clear(); Engine.scripts.Clear(); Engine.others.Clear();

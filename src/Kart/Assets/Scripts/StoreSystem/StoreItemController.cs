@@ -423,7 +423,7 @@ public class StoreItemController : MonoBehaviour
                     EnableClaimButton();
                     PersistenceEngine.Instance.StoreItemUnlock(Item.ID);
                     UnlockedPopUp.Instance.Item = Item;
-                    UnlockedPopUp.Instance.UnlockText.text = Item.Flips + " lifetime flips ";
+                    UnlockedPopUp.Instance.UnlockText.text = Item.Flips + " flips in one race";
                     UnlockedPopUp.Instance.currentSpawn = Item.Prefab;
                     UnlockedPopUp.Instance.NewUnlock();
                 }
@@ -439,7 +439,7 @@ public class StoreItemController : MonoBehaviour
                     EnableClaimButton();
                     PersistenceEngine.Instance.StoreItemUnlock(Item.ID);
                     UnlockedPopUp.Instance.Item = Item;
-                    UnlockedPopUp.Instance.UnlockText.text = Item.OverallFlips + " flips in one race";
+                    UnlockedPopUp.Instance.UnlockText.text = Item.OverallFlips + " lifetime flips ";
                     UnlockedPopUp.Instance.popUp = true;
                     UnlockedPopUp.Instance.currentSpawn = Item.Prefab;
                     UnlockedPopUp.Instance.NewUnlock();
