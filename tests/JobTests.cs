@@ -210,4 +210,80 @@ public class JobTests : GameTest
         Assert.True(Printed("[Facebook] LogAppEvent rewarded_video_completed number=1"));
         Assert.True(Printed("[Tenjin] SendEvent rewarded_video_completed1"));
     }
+
+    [Fact]
+    public void ARaceRiddenToTheFinishPaysByPlaceAndRaisesTheLevel()
+    {
+        ToTitle();
+        Do("click Start", "wait 1");
+        Assert.Contains("Position:", Screen());
+        Do("hold", "wait 70", "release");
+        string end = Screen();
+        Assert.Contains("RaceEnd", end.Split('\n')[0]);
+        Assert.Contains(": You", end);
+        int place = PositionManager.Instance.PlayerPos, coins = RotationManager.Instance.NewCoinsTotal;
+        Assert.True(coins > 0);
+        Assert.Equal(1, PersistenceEngine.Instance.Level);
+        Assert.Equal(1, GameServices.Scores["tricks_level_leaderboard"]);
+        int reward = place == 1 ? coins * 10 : place == 2 ? coins * 5 : place == 3 ? coins * 2 : coins;
+        Do("click Later", "click Next", "click Collect", "wait 2");
+        Assert.Equal(50 + reward, PersistenceEngine.Instance.Currency);
+        string title = Screen();
+        Assert.StartsWith("screen: TopBar, Title", title);
+        Assert.Contains("Race level: LVL: 2", title);
+    }
+
+    // Rides in short holds, so that a release in the air lands the bike on its head; returns the screens shown then.
+    static string RideUntilCrash()
+    {
+        for (int i = 0; i < 30 && GameController.Instance.Playing; i++)
+        {
+            Commands.Run("hold");
+            Commands.Run("wait 1");
+            Commands.Run("release");
+            Commands.Run("wait 1");
+        }
+        return Screen().Split('\n')[0];
+    }
+
+    [Fact]
+    public void ACrashOffersOneReviveByVideoThenTheCrashScreen()
+    {
+        ToTitle();
+        Do("click Start");
+        Assert.Contains("Continue", RideUntilCrash());
+        Do("click Continue", "wait 2");
+        Assert.True(GameController.Instance.Playing);
+        Assert.False(GameController.Instance.ReviveAvailable);
+        Assert.Contains("RaceCrash", RideUntilCrash());
+        Do("click Collect", "wait 2");
+        Assert.Equal(1, PersistenceEngine.Instance.OverallCrash);
+        Assert.StartsWith("screen: TopBar, Title", Screen());
+    }
+
+    [Fact]
+    public void StoreItemsUnlockByTheirRules()
+    {
+        ToTitle();
+        PersistenceEngine.Instance.Currency = 400;
+        Do("click Store", "wait 1", "click Scooter", "wait 1");
+        Assert.Equal(100, PersistenceEngine.Instance.Currency);
+        Assert.False(PersistenceEngine.Instance.StoreItems["Bike_Scooter"].Locked);
+        Do("click Scooter", "wait 1");
+        Assert.Equal("Scooter", PersistenceEngine.Instance.ChosenItem);
+        Assert.Equal("Scooter(Clone)", GameObject.Find("BikeSpawn").transform.GetChild(0).name);
+        Assert.StartsWith("screen: TopBar, Title", Screen());
+        Do("click Store", "wait 1", "click Chopper", "wait 1");
+        Assert.True(PersistenceEngine.Instance.StoreItems["Bike_Chopper"].Locked);
+        for (int i = 0; i < 4; i++) Do("click Cruiser", "wait 3");
+        Assert.Equal(4, PersistenceEngine.Instance.StoreItems["Bike_Cruiser"].RVCounter);
+        Do("click Cruiser", "wait 1");
+        Assert.False(PersistenceEngine.Instance.StoreItems["Bike_Cruiser"].Locked);
+        Do("click Dirt", "pause", "resume", "wait 2");
+        Assert.False(PersistenceEngine.Instance.StoreItems["Bike_Dirt"].Locked);
+        Do("click Veteran", "wait 1");
+        Assert.Contains("ChallengePopup", Screen().Split('\n')[0]);
+        Do("click OK", "click Riders", "wait 1");
+        Assert.Contains(" Kid,", ButtonsOnScreen());
+    }
 }
