@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using VoxelBusters.NativePlugins;
 using Xunit;
@@ -285,5 +286,28 @@ public class JobTests : GameTest
         Assert.Contains("ChallengePopup", Screen().Split('\n')[0]);
         Do("click OK", "click Riders", "wait 1");
         Assert.Contains(" Kid,", ButtonsOnScreen());
+    }
+
+    [Fact]
+    public void EffectsRunInTheFrameLoopAndTheGameOverAndThemesScreensWorkWhenShown()
+    {
+        ToTitle();
+        TricksScene.Screens.First(screen => screen.name == "GameOver").SetActive(true);
+        Do("wait 1.5");
+        Assert.Contains("Seconds: 4", Screen());
+        Assert.Contains(" Revive,", ButtonsOnScreen());
+        Do("wait 5");
+        Assert.DoesNotContain(" Revive,", ButtonsOnScreen());
+
+        TricksScene.Screens.First(screen => screen.name == "Themes").SetActive(true);
+        Do("wait 1", "click Back", "wait 2");
+        Assert.StartsWith("screen: TopBar, Title", Screen());
+
+        Transform cloud = GameObject.Find("Cloud").transform, camera = Camera.main.transform;
+        float cloudZ = cloud.position.z, cameraZ = camera.position.z;
+        Do("click Start", "hold", "wait 5");
+        Assert.NotEqual(cloudZ, cloud.position.z);
+        Assert.True(camera.position.z > cameraZ + 20);
+        Assert.True(Math.Abs(GameObject.Find("Player").transform.position.z - camera.position.z) < 30);
     }
 }
