@@ -43,7 +43,10 @@ public class JobTests : GameTest
     [Fact]
     public void DailyRewardIsClaimedDoubledByVideoAndTheNextOneScheduled()
     {
-        Do("wait 2", "click Claim");
+        Do("wait 2", "click Claim", "wait 0.2");
+        Assert.Matches(@"Coins: \$[1-4]?[0-9]\n", Screen());
+        Do("wait 0.5");
+        Assert.Contains("Coins: $50", Screen());
         Assert.Equal(50, PersistenceEngine.Instance.Currency);
         Assert.Equal(1, PersistenceEngine.Instance.DailyRewardPosition);
         Assert.Contains(NotificationService.Scheduled, n => n.AlertBody.Contains("$100"));
@@ -57,8 +60,11 @@ public class JobTests : GameTest
     {
         ToTitle();
         Do("click Tricks", "click Music");
+        PersistenceEngine.Instance.Level = 4;
         Restart();
         Do("wait 2");
+        Assert.Equal(4, LevelController.Instance.CurrentLevel);
+        Assert.Contains("Race level: LVL: 5", Screen());
         Assert.Equal(0, PersistenceEngine.Instance.Currency);
         Assert.Equal(1, PersistenceEngine.Instance.Tricks);
         Assert.Equal(1, PersistenceEngine.Instance.DailyRewardPosition);
@@ -70,9 +76,13 @@ public class JobTests : GameTest
     public void OpeningANotificationCountsIt()
     {
         Assert.Single(NotificationService.Scheduled);
+        ToTitle();
         Do("notify", "wait 1");
         Assert.Equal(1, PersistenceEngine.Instance.OfflineEarningsNotificationOpenCount);
         Assert.True(Printed("[GameAnalytics] design Notification:OfflineEarning:1"));
+        Do("notify", "wait 1");
+        Assert.Equal(1, PersistenceEngine.Instance.DailyRewardNotificationOpenCount);
+        Assert.True(Printed("[GameAnalytics] design Notification:DailyReward:1"));
     }
 
     [Fact]
@@ -286,6 +296,7 @@ public class JobTests : GameTest
         Assert.Contains("ChallengePopup", Screen().Split('\n')[0]);
         Do("click OK", "click Riders", "wait 1");
         Assert.Contains(" Kid,", ButtonsOnScreen());
+
     }
 
     [Fact]
