@@ -27,6 +27,8 @@ public abstract class GameTest : IDisposable
     protected void Restart()
     {
         TricksScene.Load();
+        // A new app starts its idle timer from zero; this test process keeps the game's statics from scene to scene.
+        IdleCheck.ReportAction();
     }
 
     protected void Do(params string[] commands)

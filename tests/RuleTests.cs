@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using VoxelBusters.NativePlugins;
@@ -170,5 +171,32 @@ public class RuleTests : GameTest
         Assert.True(Printed("[Tenjin] Transaction tricksremoveads"));
         Do("pause", "resume", "wait 62");
         Assert.False(Printed("[IronSource] showInterstitial"));
+    }
+
+    [Fact]
+    public void TheSplashStaysUpUntilTheInitInterstitialShowsWhenRemoteSettingsAskForIt()
+    {
+        File.WriteAllText(Path.Combine(DataFolder, "remote.txt"), "StaticInterstitial=true\n");
+        Restart();
+        Do("wait 0.2");
+        Assert.Contains("FakeSplash", Screen().Split('\n')[0]);
+        Do("wait 3");
+        Assert.True(Printed("[IronSource] showInterstitial Init"));
+        Assert.Equal("screen: TopBar, DailyReward", Screen().Split('\n')[0]);
+    }
+
+    [Fact]
+    public void DecliningTheGdprQuizKeepsTheServicesOffAcrossRestarts()
+    {
+        Environment.SetEnvironmentVariable("LANG", "fr_FR.UTF-8");
+        Restart();
+        Do("wait 1", "click No", "wait 1", "click Back", "wait 1", "click No", "wait 1", "click Understand", "wait 1");
+        Assert.DoesNotContain("PrivacyWindow", Screen().Split('\n')[0]);
+        Restart();
+        Do("wait 1");
+        Assert.DoesNotContain("PrivacyWindow", Screen().Split('\n')[0]);
+        Assert.True(Printed("[UnityAnalytics] enabled False"));
+        Assert.False(UnityEngine.Object.FindObjectOfType<FacebookController>().enabled);
+        Assert.False(Printed("[UnityAnalytics] enabled True"));
     }
 }
