@@ -47,6 +47,12 @@ public abstract class GameTest : IDisposable
         return string.Join("\n", Host.Lines.Skip(from));
     }
 
+    // The first line of `screen`: the active screens.
+    protected static string ActiveScreens()
+    {
+        return Screen().Split('\n')[0];
+    }
+
     protected static string ButtonsOnScreen()
     {
         int from = Host.Lines.Count;
@@ -58,6 +64,19 @@ public abstract class GameTest : IDisposable
     protected void ToTitle()
     {
         Do("wait 2", "click Claim", "wait 3", "click Close", "wait 2");
+    }
+
+    // Rides in short holds, so that a release in the air lands the bike on its head; returns the screens shown then.
+    protected static string RideUntilCrash()
+    {
+        for (int i = 0; i < 30 && GameController.Instance.Playing; i++)
+        {
+            Commands.Run("hold");
+            Commands.Run("wait 1");
+            Commands.Run("release");
+            Commands.Run("wait 1");
+        }
+        return ActiveScreens();
     }
 
     protected static bool Printed(string text)

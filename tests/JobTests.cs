@@ -92,18 +92,18 @@ public class JobTests : GameTest
         Restart();
         Do("wait 1");
         string quiz = Screen();
-        Assert.Contains("PrivacyWindow", quiz.Split('\n')[0]);
+        Assert.Contains("PrivacyWindow", ActiveScreens());
         Assert.Contains("Willkommen bei Tricks", quiz);
         Assert.Contains("JA", quiz);
         Assert.True(Printed("[UnityAnalytics] enabled False"));
         Assert.True(Printed("[IronSource] setConsent False"));
         Do("click Yes", "wait 1", "click Yes", "wait 1");
-        Assert.DoesNotContain("PrivacyWindow", Screen().Split('\n')[0]);
+        Assert.DoesNotContain("PrivacyWindow", ActiveScreens());
         Assert.True(Printed("[UnityAnalytics] enabled True"));
         Assert.True(UnityEngine.Object.FindObjectOfType<FacebookController>().enabled);
         ToTitle();
         Do("click Settings", "click Privacy", "wait 1");
-        Assert.Contains("PrivacyWindow", Screen().Split('\n')[0]);
+        Assert.Contains("PrivacyWindow", ActiveScreens());
         Assert.False(UnityEngine.Object.FindObjectOfType<FacebookController>().enabled);
     }
 
@@ -111,7 +111,7 @@ public class JobTests : GameTest
     public void OutsideTheEuConsentIsGivenWithoutAQuizAndPrivacyIsHidden()
     {
         Do("wait 1");
-        Assert.DoesNotContain("PrivacyWindow", Screen().Split('\n')[0]);
+        Assert.DoesNotContain("PrivacyWindow", ActiveScreens());
         Assert.True(Printed("[UnityAnalytics] enabled True"));
         Assert.True(Printed("[IronSource] setConsent True"));
         Assert.DoesNotContain(" Privacy,", ButtonsOnScreen());
@@ -124,7 +124,7 @@ public class JobTests : GameTest
         Restart();
         Do("wait 1");
         string quiz = Screen();
-        Assert.Contains("PrivacyWindow", quiz.Split('\n')[0]);
+        Assert.Contains("PrivacyWindow", ActiveScreens());
         Assert.Contains("Welcome to Tricks", quiz);
     }
 
@@ -203,9 +203,9 @@ public class JobTests : GameTest
         Environment.SetEnvironmentVariable("TRICKS_ADFILL", "0");
         ToTitle();
         Do("click Store", "wait 1", "click Video", "wait 1");
-        Assert.Contains("NoVideo", Screen().Split('\n')[0]);
+        Assert.Contains("NoVideo", ActiveScreens());
         Do("click OK");
-        Assert.DoesNotContain("NoVideo", Screen().Split('\n')[0]);
+        Assert.DoesNotContain("NoVideo", ActiveScreens());
         Assert.Equal(50, PersistenceEngine.Instance.Currency);
     }
 
@@ -244,19 +244,6 @@ public class JobTests : GameTest
         Assert.Contains("Race level: LVL: 2", title);
     }
 
-    // Rides in short holds, so that a release in the air lands the bike on its head; returns the screens shown then.
-    static string RideUntilCrash()
-    {
-        for (int i = 0; i < 30 && GameController.Instance.Playing; i++)
-        {
-            Commands.Run("hold");
-            Commands.Run("wait 1");
-            Commands.Run("release");
-            Commands.Run("wait 1");
-        }
-        return Screen().Split('\n')[0];
-    }
-
     [Fact]
     public void ACrashOffersOneReviveByVideoThenTheCrashScreen()
     {
@@ -293,7 +280,7 @@ public class JobTests : GameTest
         Do("click Dirt", "pause", "resume", "wait 2");
         Assert.False(PersistenceEngine.Instance.StoreItems["Bike_Dirt"].Locked);
         Do("click Veteran", "wait 1");
-        Assert.Contains("ChallengePopup", Screen().Split('\n')[0]);
+        Assert.Contains("ChallengePopup", ActiveScreens());
         Do("click OK", "click Riders", "wait 1");
         Assert.Contains(" Kid,", ButtonsOnScreen());
 

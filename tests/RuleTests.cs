@@ -69,7 +69,7 @@ public class RuleTests : GameTest
         Assert.False(PersistenceEngine.Instance.StoreItems["Bike_Veteran"].Locked);
         Do("wait 1");
         string popup = Screen();
-        Assert.Contains("UnlockPopup", popup.Split('\n')[0]);
+        Assert.Contains("UnlockPopup", ActiveScreens());
         Assert.Contains("3 races finished", popup);
         Do("click Use", "wait 1");
         Assert.Equal("Veteran", PersistenceEngine.Instance.ChosenItem);
@@ -122,7 +122,7 @@ public class RuleTests : GameTest
         {
             Assert.False(Printed("[IronSource] showInterstitial DeathLevelsMode"));
             Do("click Start");
-            for (int i = 0; i < 30 && GameController.Instance.Playing; i++) Do("hold", "wait 1", "release", "wait 1");
+            RideUntilCrash();
             Do("click NoThanks", "wait 1", "click Collect", "wait 2");
         }
         Assert.True(Printed("[IronSource] showInterstitial DeathLevelsMode"));
@@ -179,10 +179,10 @@ public class RuleTests : GameTest
         File.WriteAllText(Path.Combine(DataFolder, "remote.txt"), "StaticInterstitial=true\n");
         Restart();
         Do("wait 0.2");
-        Assert.Contains("FakeSplash", Screen().Split('\n')[0]);
+        Assert.Contains("FakeSplash", ActiveScreens());
         Do("wait 3");
         Assert.True(Printed("[IronSource] showInterstitial Init"));
-        Assert.Equal("screen: TopBar, DailyReward", Screen().Split('\n')[0]);
+        Assert.Equal("screen: TopBar, DailyReward", ActiveScreens());
     }
 
     [Fact]
@@ -191,10 +191,10 @@ public class RuleTests : GameTest
         Environment.SetEnvironmentVariable("LANG", "fr_FR.UTF-8");
         Restart();
         Do("wait 1", "click No", "wait 1", "click Back", "wait 1", "click No", "wait 1", "click Understand", "wait 1");
-        Assert.DoesNotContain("PrivacyWindow", Screen().Split('\n')[0]);
+        Assert.DoesNotContain("PrivacyWindow", ActiveScreens());
         Restart();
         Do("wait 1");
-        Assert.DoesNotContain("PrivacyWindow", Screen().Split('\n')[0]);
+        Assert.DoesNotContain("PrivacyWindow", ActiveScreens());
         Assert.True(Printed("[UnityAnalytics] enabled False"));
         Assert.False(UnityEngine.Object.FindObjectOfType<FacebookController>().enabled);
         Assert.False(Printed("[UnityAnalytics] enabled True"));
