@@ -31,6 +31,14 @@ public abstract class GameTest : IDisposable
         IdleCheck.ReportAction();
     }
 
+    // Starts the game again on a device set to this locale (its region decides the GDPR quiz).
+    protected void StartIn(string locale)
+    {
+        Environment.SetEnvironmentVariable("LANG", locale);
+        Restart();
+        Do("wait 1");
+    }
+
     protected void Do(params string[] commands)
     {
         foreach (string command in commands)

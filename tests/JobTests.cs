@@ -88,9 +88,7 @@ public class JobTests : GameTest
     [Fact]
     public void GdprQuizInTheEuAsksInTheCountrysLanguageAndConsentSwitchesTheServicesOn()
     {
-        Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
-        Restart();
-        Do("wait 1");
+        StartIn("de_DE.UTF-8");
         string quiz = Screen();
         Assert.Contains("PrivacyWindow", ActiveScreens());
         Assert.Contains("Willkommen bei Tricks", quiz);
@@ -120,9 +118,7 @@ public class JobTests : GameTest
     [Fact]
     public void LocalizationLeavesEnglishTextsInTheUk()
     {
-        Environment.SetEnvironmentVariable("LANG", "en_GB.UTF-8");
-        Restart();
-        Do("wait 1");
+        StartIn("en_GB.UTF-8");
         string quiz = Screen();
         Assert.Contains("PrivacyWindow", ActiveScreens());
         Assert.Contains("Welcome to Tricks", quiz);

@@ -188,9 +188,8 @@ public class RuleTests : GameTest
     [Fact]
     public void DecliningTheGdprQuizKeepsTheServicesOffAcrossRestarts()
     {
-        Environment.SetEnvironmentVariable("LANG", "fr_FR.UTF-8");
-        Restart();
-        Do("wait 1", "click No", "wait 1", "click Back", "wait 1", "click No", "wait 1", "click Understand", "wait 1");
+        StartIn("fr_FR.UTF-8");
+        Do("click No", "wait 1", "click Back", "wait 1", "click No", "wait 1", "click Understand", "wait 1");
         Assert.DoesNotContain("PrivacyWindow", ActiveScreens());
         Restart();
         Do("wait 1");
