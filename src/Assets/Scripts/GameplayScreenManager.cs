@@ -10,8 +10,8 @@ public class GameplayScreenManager : MonoBehaviour{
 
     private void OnEnable()
     {
-        currentLevelT.text = (MonoSingleton<PersistenceEngine>.Instance.HighScore + 1) + string.Empty;
-        nextLevelT.text = (MonoSingleton<PersistenceEngine>.Instance.HighScore + 2) + string.Empty;
+        currentLevelT.text = (MonoSingleton<PersistenceEngine>.Instance.Level + 1) + string.Empty;
+        nextLevelT.text = (MonoSingleton<PersistenceEngine>.Instance.Level + 2) + string.Empty;
         currencyT.text = MonoSingleton<PersistenceEngine>.Instance.Currency.ToString();
     }
 
