@@ -146,18 +146,23 @@ public class JobTests : GameTest
     public void OfflineEarningsAfterAnHourAwayAreDoubledByVideoOrClaimed()
     {
         ToTitle();
-        PersistenceEngine.Instance.LastOnGame = DateTime.Now.AddHours(-3);
+        PersistenceEngine.Instance.LastOnGame = DateTime.Now.AddHours(-26);
         Restart();
         Do("wait 2");
         string away = Screen();
         Assert.StartsWith("screen: TopBar, OfflineEarnings", away);
-        Assert.Contains("Earnings: $6", away);
+        Assert.Contains("Earnings: $52", away);
         Do("click Double", "wait 3");
-        Assert.Equal(62, PersistenceEngine.Instance.Currency);
+        Assert.Equal(154, PersistenceEngine.Instance.Currency);
         Assert.StartsWith("screen: TopBar, Title", Screen());
         Restart();
+        Do("wait 2");
+        Assert.StartsWith("screen: TopBar, Title", Screen());
+        Assert.Equal(154, PersistenceEngine.Instance.Currency);
+        PersistenceEngine.Instance.LastOnGame = DateTime.Now.AddHours(-3);
+        Restart();
         Do("wait 2", "click Claim", "wait 2");
-        Assert.Equal(68, PersistenceEngine.Instance.Currency);
+        Assert.Equal(160, PersistenceEngine.Instance.Currency);
         Restart();
         Do("wait 2");
         Assert.StartsWith("screen: TopBar, Title", Screen());
@@ -238,6 +243,8 @@ public class JobTests : GameTest
         string title = Screen();
         Assert.StartsWith("screen: TopBar, Title", title);
         Assert.Contains("Race level: LVL: 2", title);
+        Do("click Start", "wait 2");
+        Assert.Contains("  Level: 2\n  Next level: 3", Screen());
     }
 
     [Fact]

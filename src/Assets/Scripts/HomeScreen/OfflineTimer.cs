@@ -49,6 +49,7 @@ public class OfflineTimer : MenuController
             _gotRewardFromAd = false;
             _TwoXclaimButton.SetActive(false);
             ExecuteReward2(false);
+            PersistenceEngine.Instance.LastOnGame = DateTime.Now;
         }
     }
     
@@ -129,9 +130,9 @@ public class OfflineTimer : MenuController
         DateTime switchDate = PersistenceEngine.Instance.LastOnGame;
 
         TimeSpan timeDifference = openDate - switchDate;
-        if (timeDifference.Hours >= 1)
+        if ((int)timeDifference.TotalHours >= 1)
         {
-            amountOfHours = timeDifference.Hours;
+            amountOfHours = (int)timeDifference.TotalHours;
             earned = amountOfHours * UpgradeManager.Instance.CurrOfflines;
             _earnings.text = "$" + earned;
             return true;
