@@ -221,6 +221,8 @@ public class JobTests : GameTest
         Do("click Video", "wait 3");
         Assert.True(Printed("[Facebook] LogAppEvent rewarded_video_completed number=1"));
         Assert.True(Printed("[Tenjin] SendEvent rewarded_video_completed1"));
+        Restart();
+        Assert.Equal(1, PersistenceEngine.Instance.RewardedVideosCompleted);
     }
 
     [Fact]
@@ -233,6 +235,11 @@ public class JobTests : GameTest
         string end = Screen();
         Assert.Contains("RaceEnd", end.Split('\n')[0]);
         Assert.Contains(": You", end);
+        int before = PersistenceEngine.Instance.Currency;
+        IronSourceController.Instance.ShowTitlePlus100RewardedAd();
+        Do("wait 2");
+        Assert.Equal(before, PersistenceEngine.Instance.Currency);
+        Assert.Contains("RaceEnd", ActiveScreens());
         int place = PositionManager.Instance.PlayerPos, coins = RotationManager.Instance.NewCoinsTotal;
         Assert.True(coins > 0);
         Assert.Equal(1, PersistenceEngine.Instance.Level);
@@ -245,6 +252,8 @@ public class JobTests : GameTest
         Assert.Contains("Race level: LVL: 2", title);
         Do("click Start", "wait 2");
         Assert.Contains("  Level: 2\n  Next level: 3", Screen());
+        Do("hold", "wait 70", "release", "click Later", "click Next", "click Double", "wait 3");
+        Assert.True(Printed("[IronSource] showInterstitial DeathLevelsMode"));
     }
 
     [Fact]
@@ -300,9 +309,21 @@ public class JobTests : GameTest
         Do("wait 5");
         Assert.DoesNotContain(" Revive,", ButtonsOnScreen());
 
-        TricksScene.Screens.First(screen => screen.name == "Themes").SetActive(true);
-        Do("wait 1", "click Back", "wait 2");
+        GameObject themes = TricksScene.Screens.First(screen => screen.name == "Themes");
+        GameObject.Find("Canvas").transform.position = new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0);
+        RectTransform content = (RectTransform)themes.transform.Find("ThemesScroll/Content");
+        content.anchoredPosition = new Vector2(-300, 0);
+        themes.SetActive(true);
+        Do("wait 1");
+        Assert.Equal(-300, content.anchoredPosition.x, 0);
+        Assert.Equal(1f, content.GetChild(1).localScale.x);
+        Do("click Back", "wait 2");
         Assert.StartsWith("screen: TopBar, Title", Screen());
+
+        Color sky = RenderSettings.skybox.GetColor("_TopColor");
+        GradientSwitcher.Instance.Switch();
+        Do("wait 1");
+        Assert.NotEqual(sky, RenderSettings.skybox.GetColor("_TopColor"));
 
         Transform cloud = GameObject.Find("Cloud").transform, camera = Camera.main.transform;
         float cloudZ = cloud.position.z, cameraZ = camera.position.z;

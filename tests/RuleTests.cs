@@ -13,6 +13,7 @@ public class RuleTests : GameTest
     {
         Assert.Equal("Willkommen bei Tricks", SimpleLocalization.Translate("Welcome to Tricks", "AT"));
         Assert.Equal("Welcome to Tricks", SimpleLocalization.Translate("Welcome to Tricks", "GB"));
+        Assert.Equal("Welcome to Tricks", SimpleLocalization.Translate("Welcome to Tricks", "DK"));
         Assert.Equal("Welcome to Tricks", SimpleLocalization.Translate("Welcome to Tricks", "US"));
         Assert.Equal("Not a game text", SimpleLocalization.Translate("Not a game text", "DE"));
         Assert.False(SimpleLocalization.IsInCountryList("US"));
@@ -123,7 +124,14 @@ public class RuleTests : GameTest
             Assert.False(Printed("[IronSource] showInterstitial DeathLevelsMode"));
             Do("click Start");
             RideUntilCrash();
-            Do("click NoThanks", "wait 1", "click Collect", "wait 2");
+            Do("click NoThanks", "wait 1");
+            int coins = PersistenceEngine.Instance.Currency;
+            IronSourceController.Instance.ShowTitlePlus100RewardedAd();
+            Do("wait 2");
+            Assert.Equal(coins, PersistenceEngine.Instance.Currency);
+            Assert.Contains("RaceCrash", ActiveScreens());
+            Do("click Double", "wait 3");
+            Assert.Equal(coins + 2 * RotationManager.Instance.NewCoinsTotal, PersistenceEngine.Instance.Currency);
         }
         Assert.True(Printed("[IronSource] showInterstitial DeathLevelsMode"));
     }
@@ -133,7 +141,7 @@ public class RuleTests : GameTest
     {
         DateTime now = DateTime.Now, fire = NotificationService.Scheduled.Single().FireDate;
         bool inside = now.TimeOfDay >= new TimeSpan(15, 0, 0) && now.TimeOfDay <= new TimeSpan(19, 0, 0);
-        DateTime expected = inside ? now.AddHours(36) : DateTime.Today.AddDays(1).AddHours(15).AddHours(36);
+        DateTime expected = inside ? now.AddHours(36) : DateTime.Today.AddDays(1).AddHours(15);
         Assert.True(Math.Abs((fire - expected).TotalMinutes) < 2);
     }
 
@@ -151,7 +159,7 @@ public class RuleTests : GameTest
         }
         PersistenceEngine.Instance.DailyRewardLastDate = DateTime.Now.AddHours(-25);
         Restart();
-        Do("wait 2", "click Claim", "wait 2");
+        Do("wait 2", "click Claim", "click Claim", "wait 2");
         Assert.False(PersistenceEngine.Instance.StoreItems["Bike_Golden"].Locked);
         Assert.Equal(5, PersistenceEngine.Instance.DailyRewardPosition);
         Assert.Contains(NotificationService.Scheduled, n => n.AlertBody.Contains("$50"));
@@ -163,6 +171,7 @@ public class RuleTests : GameTest
     [Fact]
     public void APaidRemoveAdsPurchaseTurnsAdsOffAndRemovesTheBanner()
     {
+        Assert.Null(IAPController.Instance.GetProduct("tricksremoveads"));
         ToTitle();
         Billing.SucceedNextPurchaseForTest();
         Do("click NoAds", "wait 2");

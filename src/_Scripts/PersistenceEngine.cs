@@ -191,6 +191,8 @@ public class PersistenceEngine : MonoSingleton<PersistenceEngine>
         _data.DailyRewardLocalNotificationID = _dailyRewardLocalNotificationID;
         _data.OfflineEarningsNotificationOpenCount = _offlineEarningsNotificationOpenCount;
         _data.DailyRewardNotificationOpenCount = _dailyRewardNotificationOpenCount;
+        _data.RewardedVideosCompleted = _rewardedVideosCompleted;
+        _data.InterstitialViews = _interstitialViews;
         _binaryFormatter.Serialize (_fileStream, _data);
         _fileStream.Close ();
     }
@@ -229,6 +231,8 @@ public class PersistenceEngine : MonoSingleton<PersistenceEngine>
             _dailyRewardLocalNotificationID = _data.DailyRewardLocalNotificationID;
             _dailyRewardNotificationOpenCount = _data.DailyRewardNotificationOpenCount;
             _offlineEarningsNotificationOpenCount = _data.OfflineEarningsNotificationOpenCount;
+            _rewardedVideosCompleted = _data.RewardedVideosCompleted;
+            _interstitialViews = _data.InterstitialViews;
             Resources.UnloadUnusedAssets ();
         }
     }
@@ -327,4 +331,6 @@ class PlayerData
     public string OfflineEarningsLocalNotificationID;
     public int OfflineEarningsNotificationOpenCount;
     public int DailyRewardNotificationOpenCount;
+    public int RewardedVideosCompleted;
+    public int InterstitialViews;
 }

@@ -19,12 +19,12 @@ public class ScrollSnapZoom : MonoBehaviour
 
     private void Update ()
     {
-        float nearestDist = Mathf.Abs (_center.anchoredPosition.x - _items[0].transform.position.x);
+        float nearestDist = Mathf.Abs (_center.position.x - _items[0].transform.position.x);
         int nearestItemIndex = 0;
 
         for (int i = 1; i < _items.Length; i++)
         {
-            float dist = Mathf.Abs (_center.anchoredPosition.x - _items[i].transform.position.x);
+            float dist = Mathf.Abs (_center.position.x - _items[i].transform.position.x);
 
             if (nearestDist > dist)
             {

@@ -190,6 +190,7 @@ public class DailyRewardScreenController : MenuController {
             }
             
         } else {
+            _claimButton.SetActive(false);
             Sequence seq = DOTween.Sequence();
             seq.Append(_dailyRewardBox.DOScale(Vector3.zero, 0.15F).OnComplete(() => {
                 _prefabPreview.transform.parent = _itemUnlockedBallParent;

@@ -118,7 +118,7 @@ public class NotificationsController : MonoSingleton<NotificationsController> {
 		{
 			DateTime nextNotificationEvent = (DateTime.Today.AddDays(1)).AddHours(15);  // 3pm
 			TimeSpan timeDiff = nextNotificationEvent - DateTime.Now;
-			finalFire += (int)timeDiff.TotalSeconds;
+			finalFire = (int)timeDiff.TotalSeconds;
 		}
 
         int hours = finalFire / 60 / 60;

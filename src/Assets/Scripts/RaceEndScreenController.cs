@@ -30,10 +30,10 @@ public class RaceEndScreenController : MenuController
 
     public void OnRewardedVideoClosed()
     {
-        ExecuteReward2();
         if (_gotRewardFromAd)
         {
             _gotRewardFromAd = false;
+            ExecuteReward2();
         }
     }
 
@@ -128,6 +128,11 @@ public class RaceEndScreenController : MenuController
                 MonoSingleton<PersistenceEngine>.Instance.Currency += MonoSingleton<RotationManager>.Instance.NewCoinsTotal * 2 * 2; break;
             default:
                 MonoSingleton<PersistenceEngine>.Instance.Currency += MonoSingleton<RotationManager>.Instance.NewCoinsTotal * 2; break;
+        }
+
+        if (OnRaceEnd != null)
+        {
+            OnRaceEnd();
         }
 
         Disable(() => {

@@ -16,7 +16,7 @@ public static class SimpleLocalization {
         HR, // CROATIA
         CY, // CYPRUS
         CZ, // CZECH REPUBLIC
-        DK, // DENMARK --> Dutch
+        DK, // DENMARK --> English
         EE, // ESTONIA
         FI, // FINLAND
         FR, // FRANCE
@@ -44,7 +44,7 @@ public static class SimpleLocalization {
         Dutch, Bulgarian, Croatian, Greek, Czech, Estonian, Finnish, French, German, Hungarian, English, Italian, Latvian, Lithuanian, Polish, Portuguese, Romanian, Slovak, Slovenian, Spanish, Swedish
     }
 
-    // Belgium and Denmark are Dutch
+    // Belgium is Dutch
     static Dictionary<Country, Language> _languages = new Dictionary <Country, Language>() {
         { Country.AT, Language.German },
         { Country.BE, Language.Dutch },
@@ -52,7 +52,7 @@ public static class SimpleLocalization {
         { Country.HR, Language.Croatian },
         { Country.CY, Language.Greek },
         { Country.CZ, Language.Czech },
-        { Country.DK, Language.Dutch },
+        { Country.DK, Language.English },
         { Country.EE, Language.Estonian },
         { Country.FI, Language.Finnish },
         { Country.FR, Language.French },
@@ -90,7 +90,7 @@ public static class SimpleLocalization {
     /// </summary>
     static Dictionary<Language, Dictionary<string, string>> _translations = new Dictionary<Language, Dictionary<string, string>>() {
 
-        // NETHERLANDS / BELGIUM / DENMARK = Dutch: 
+        // NETHERLANDS / BELGIUM = Dutch: 
 
         {
 

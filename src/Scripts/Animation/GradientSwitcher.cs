@@ -84,6 +84,7 @@ public class GradientSwitcher : MonoSingleton<GradientSwitcher>
             _shuffledPillarColors = ShuffleColors(_pillarColors);
         }
 
+        StartCoroutine(SwitchToColors(oldGradient.TopColor, oldGradient.MiddleColor, oldGradient.BottomColor, _shuffledGradients[0].TopColor, _shuffledGradients[0].MiddleColor, _shuffledGradients[0].BottomColor));
         StartCoroutine(SwitchPillarColors(oldColor, _shuffledPillarColors[0]));
         _gradientIndex = 0;
     }
@@ -109,6 +110,8 @@ public class GradientSwitcher : MonoSingleton<GradientSwitcher>
                             _gradientIndex = 0;
                         }
 
+                        Gradient from = _shuffledGradients[lastIndex], to = _shuffledGradients[_gradientIndex];
+                        StartCoroutine(SwitchToColors(from.TopColor, from.MiddleColor, from.BottomColor, to.TopColor, to.MiddleColor, to.BottomColor));
                         StartCoroutine(SwitchPillarColors(_shuffledPillarColors[lastIndex], _shuffledPillarColors[_gradientIndex]));
                     }
                 );

@@ -180,6 +180,11 @@ public class IAPController : MonoSingleton<IAPController>
     {
         BillingProduct _product = null;
 
+        if (_products == null)
+        {
+            return _product;
+        }
+
         foreach (BillingProduct prod in _products)
         {
             if (prod.ProductIdentifier == id)

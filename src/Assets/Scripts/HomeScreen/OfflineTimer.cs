@@ -55,12 +55,18 @@ public class OfflineTimer : MenuController
     
     private void FakeSplashScreenOpened()
     {
-        _prefabPreview.SetActive(false);
+        if (_prefabPreview != null)
+        {
+            _prefabPreview.SetActive(false);
+        }
     }
 
     private void FakeSplashScreenClosed()
     {
-        _prefabPreview.SetActive(true);
+        if (_prefabPreview != null)
+        {
+            _prefabPreview.SetActive(true);
+        }
     }
 
     protected override void OnEnable()

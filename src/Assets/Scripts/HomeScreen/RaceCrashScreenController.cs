@@ -32,11 +32,10 @@ public class RaceCrashScreenController : MenuController
 
     public void OnRewardedVideoClosed()
     {
-            ExecuteReward2();
-            
         if (_gotRewardFromAd)
         {
             _gotRewardFromAd = false;
+            ExecuteReward2();
         }
         
     }
@@ -98,6 +97,12 @@ public class RaceCrashScreenController : MenuController
         
         PersistenceEngine.Instance.Currency += RotationManager.Instance.NewCoinsTotal * 2;
         int newCoin = PersistenceEngine.Instance.Currency;
+
+        if (OnRaceEnd != null)
+        {
+            OnRaceEnd();
+        }
+
         Disable(() =>
         {
             CanvasController.Instance.TransitionToTitleScreen();

@@ -90,6 +90,7 @@ public class StoreItemController : MonoBehaviour
 
     private void OnRewardedVideoClosed()
     {
+        _calledForRV = false;
         if (_gotRewardFromAd)
         {
             _gotRewardFromAd = false;
