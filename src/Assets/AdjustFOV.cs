@@ -10,8 +10,8 @@ public class AdjustFOV : MonoBehaviour
     void Awake()
     {
         // Current
-        float cameraRatio = (float)Screen.width / (float)Screen.height;
-        float referenceRatio = (float)_referenceScreenWidth / (float)_referenceScreenHeight;
+        float cameraRatio = (float)Screen.width / Screen.height;
+        float referenceRatio = (float)_referenceScreenWidth / _referenceScreenHeight;
 
         if (cameraRatio != referenceRatio)
         {
