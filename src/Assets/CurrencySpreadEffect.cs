@@ -74,8 +74,7 @@ public class CurrencySpreadEffect : MonoBehaviour
 		float y = Random.Range(0f, _camera.pixelHeight);
 		float z = Random.Range(_camera.nearClipPlane, _camera.farClipPlane);
 
-		Vector3 v = new Vector3(x, y, z);
-		return v;
+		return new Vector3(x, y, z);
 	}
 
 	public void Initialize()
