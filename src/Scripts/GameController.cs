@@ -197,7 +197,7 @@ public class GameController : MonoSingleton<GameController>
         MonoSingleton<PersistenceEngine>.Instance.Level++;
         MonoSingleton<StoreController>.Instance.UpdateStore();
         MonoSingleton<StoreController>.Instance.UpdateStore2();
-        int x = MonoSingleton<PersistenceEngine>.Instance.Level;
+        int level = MonoSingleton<PersistenceEngine>.Instance.Level;
         MonoSingleton<Challenges>.Instance.addScore();
         MonoSingleton<Challenges>.Instance.unlockedPrizesCheck();
         MonoSingleton<StoreController>.Instance.UpdateStore();
@@ -206,7 +206,7 @@ public class GameController : MonoSingleton<GameController>
         // Report leaderboard result
 		if (NPBinding.GameServices.LocalUser.IsAuthenticated)
 		{ 
-            NPBinding.GameServices.ReportScoreWithGlobalID(MonoSingleton<GameServicesController>.Instance.LeaderboardID, x, (bool _success, string _error) => {
+            NPBinding.GameServices.ReportScoreWithGlobalID(MonoSingleton<GameServicesController>.Instance.LeaderboardID, level, (bool _success, string _error) => {
             }
              );
         }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class ScoreController : MonoSingleton<ScoreController>
 {
-    public delegate void ScoreEvent(int x);
+    public delegate void ScoreEvent(int score);
 
     public static event ScoreEvent OnHighscore;
 
@@ -129,12 +129,12 @@ public class ScoreController : MonoSingleton<ScoreController>
             frames = amountAdded;
         }
 
-        int originalAmount = from;
+        int currentAmount = from;
 
         for (int x = 0; x < frames; x++)
         {
-            originalAmount += amountPerFrame;
-            label.text = "$" + originalAmount;
+            currentAmount += amountPerFrame;
+            label.text = "$" + currentAmount;
 
             yield return null;
         }

@@ -376,11 +376,11 @@ public class PlayerController : MonoBehaviour
         #region Ground Rotation
         RaycastHit hit;
 
-        Vector3 vel = objectToMove.position;
+        Vector3 targetPos = objectToMove.position;
 
         if (Physics.Raycast(gameObject.transform.position, -Vector3.up, out hit))
         {
-            vel = hit.point + Vector3.up * 0.1f;
+            targetPos = hit.point + Vector3.up * 0.1f;
 
             
 
