@@ -33,7 +33,7 @@ public class RaceEndScreenController : MenuController
         if (_gotRewardFromAd)
         {
             _gotRewardFromAd = false;
-            ExecuteReward2();
+            ExecuteDoubleReward();
         }
     }
 
@@ -114,7 +114,7 @@ public class RaceEndScreenController : MenuController
         });
     }
 
-    void ExecuteReward2()
+    void ExecuteDoubleReward()
     {
         popUp.SetActive(false);
 

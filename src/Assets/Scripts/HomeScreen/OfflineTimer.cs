@@ -48,7 +48,7 @@ public class OfflineTimer : MenuController
         {
             _gotRewardFromAd = false;
             _TwoXclaimButton.SetActive(false);
-            ExecuteReward2(false);
+            ExecuteDoubleReward(false);
             PersistenceEngine.Instance.LastOnGame = DateTime.Now;
         }
     }
@@ -102,7 +102,7 @@ public class OfflineTimer : MenuController
             });
     }
 
-    private void ExecuteReward2(bool isDailyReward = true)
+    private void ExecuteDoubleReward(bool isDailyReward = true)
     {
         int currentCoin = PersistenceEngine.Instance.Currency;
         var _ = amountOfHours * PersistenceEngine.Instance.Offline;

@@ -35,7 +35,7 @@ public class RaceCrashScreenController : MenuController
         if (_gotRewardFromAd)
         {
             _gotRewardFromAd = false;
-            ExecuteReward2();
+            ExecuteDoubleReward();
         }
         
     }
@@ -87,7 +87,7 @@ public class RaceCrashScreenController : MenuController
         });
     }
     
-    private void ExecuteReward2(bool isDailyReward = true)
+    private void ExecuteDoubleReward(bool isDailyReward = true)
     {
         Challenges.Instance.addCrash();
         Challenges.Instance.addScore();
