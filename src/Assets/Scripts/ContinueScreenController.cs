@@ -21,8 +21,8 @@ public class ContinueScreenController : MenuController {
         IronSourceEvents.onRewardedVideoAdRewardedEvent += OnRewardReceived;
 
         _currentTimer = _reviveSeconds;
-            bool rv = MonoSingleton<GameController>.Instance.ReviveAvailable  && IronSource.Agent.isRewardedVideoAvailable();
-        if (!rv) {
+            bool canRevive = MonoSingleton<GameController>.Instance.ReviveAvailable  && IronSource.Agent.isRewardedVideoAvailable();
+        if (!canRevive) {
             MonoSingleton<CanvasController>.Instance.TransitionToRaceCrashScreen();
         }
        

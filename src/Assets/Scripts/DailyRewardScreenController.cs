@@ -144,7 +144,7 @@ public class DailyRewardScreenController : MenuController {
         
     }
 
-    private DateTime Today() {
+    private DateTime Tomorrow() {
         return DateTime.Today.AddDays(1);
     }
 
