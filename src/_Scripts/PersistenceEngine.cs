@@ -21,20 +21,20 @@ public struct GameStats
     public int ScoreOverall;
     public int Level;
 
-    public GameStats (int x = (0), int y = (0), int z = (0), int g = (0), int h = (0), int i = (0), int j = 0, int d = (0), int s = 0, int pff = 0, int scoreOV = 0, int pre = 0)
+    public GameStats (int highscores = (0), int missions = (0), int slowMos = (0), int games = (0), int consecutiveDays = (0), int revives = (0), int scoreOverall = 0, int speed = (0), int boost = 0, int tricks = 0, int offline = 0, int level = 0)
     {
-        Highscores = x;
-        Missions = y;
-        SlowMos = z;
-        Games = g;
-        ConsecutiveDays = h;
-        Revives = i;
-        ScoreOverall = j;
-        Speed = d;
-        Boost = s;
-        Tricks = pff;
-        Offline = scoreOV;
-        Level = pre;
+        Highscores = highscores;
+        Missions = missions;
+        SlowMos = slowMos;
+        Games = games;
+        ConsecutiveDays = consecutiveDays;
+        Revives = revives;
+        ScoreOverall = scoreOverall;
+        Speed = speed;
+        Boost = boost;
+        Tricks = tricks;
+        Offline = offline;
+        Level = level;
     }
 }
 
