@@ -90,7 +90,6 @@ public class OfflineTimer : MenuController
     private void ExecuteReward(bool isDailyReward = true)
     {
         int currentCoin = PersistenceEngine.Instance.Currency;
-        var _ = amountOfHours * PersistenceEngine.Instance.Offline;
         PersistenceEngine.Instance.Currency += earned;
         int newCoin = PersistenceEngine.Instance.Currency;
         
@@ -105,7 +104,6 @@ public class OfflineTimer : MenuController
     private void ExecuteDoubleReward(bool isDailyReward = true)
     {
         int currentCoin = PersistenceEngine.Instance.Currency;
-        var _ = amountOfHours * PersistenceEngine.Instance.Offline;
         PersistenceEngine.Instance.Currency += 2 * earned;
         int newCoin = PersistenceEngine.Instance.Currency;
         

@@ -93,7 +93,6 @@ public class RaceCrashScreenController : MenuController
         Challenges.Instance.addScore();
         Challenges.Instance.unlockedPrizesCheck();
         var currentCoin = PersistenceEngine.Instance.Currency;
-        var _ = amountOfHours * PersistenceEngine.Instance.Offline;
         
         PersistenceEngine.Instance.Currency += RotationManager.Instance.NewCoinsTotal * 2;
         int newCoin = PersistenceEngine.Instance.Currency;
