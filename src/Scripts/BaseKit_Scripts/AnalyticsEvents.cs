@@ -53,8 +53,8 @@ public class AnalyticsEvents : MonoSingleton<AnalyticsEvents>
         }
         else
         {   
-            int x = MonoSingleton<LevelController>.Instance.CurrentLevel;
-            GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "LevelsMode", x.ToString());
+            int level = MonoSingleton<LevelController>.Instance.CurrentLevel;
+            GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "LevelsMode", level.ToString());
         }
     }
 

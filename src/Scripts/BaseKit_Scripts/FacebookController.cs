@@ -88,13 +88,13 @@ public class FacebookController : MonoBehaviour {
         }
     }
 
-    private void OnDailyRewardClaimed(int x)
+    private void OnDailyRewardClaimed(int rewardPosition)
     {
-        LogCustomEvent("Daily_Reward", x);
+        LogCustomEvent("Daily_Reward", rewardPosition);
 
         if (Debug.isDebugBuild)
         {
-            Debug.Log("FACEBOOK CONTROLLER: Fired Event - Daily_Reward" + x);
+            Debug.Log("FACEBOOK CONTROLLER: Fired Event - Daily_Reward" + rewardPosition);
         }
     }
 

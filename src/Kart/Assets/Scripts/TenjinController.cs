@@ -79,12 +79,12 @@ public class TenjinController : MonoBehaviour
         }
     }
 
-    private void OnDailyRewardClaimed(int x)
+    private void OnDailyRewardClaimed(int rewardPosition)
     {
-        Event("Daily_Reward" + x);
+        Event("Daily_Reward" + rewardPosition);
         if (Debug.isDebugBuild)
         {
-            Debug.Log("TENJIN CONTROLLER: Fired Event - Daily_Reward" + x);
+            Debug.Log("TENJIN CONTROLLER: Fired Event - Daily_Reward" + rewardPosition);
         }
     }
 
