@@ -387,8 +387,8 @@ public class TitleScreenController : MenuController
         _highscore.transform.localScale = Vector3.zero;
         _levelsBox.transform.DOScale(Vector3.zero, 0.2f);
         Challenges.Instance.RaceReset();
-        Sequence open = PopOutUI(0f);
-        open.OnComplete(delegate () { gameObject.SetActive(false); });
+        Sequence popOut = PopOutUI(0f);
+        popOut.OnComplete(delegate () { gameObject.SetActive(false); });
 
 
         if (_expandableMenu.Opened)
@@ -509,11 +509,11 @@ public class TitleScreenController : MenuController
         MonoSingleton<PersistenceEngine>.Instance.Currency += _rewardAsked;
     }
 
-    void UpdateDiamondCounter(int x)
+    void UpdateDiamondCounter(int currency)
     {
         int prevValue;
         int.TryParse(_currency.text, out prevValue);
-        if (x > prevValue)
+        if (currency > prevValue)
         {
             float delay = 0.5f;
             int prevCurrVal = PersistenceEngine.Instance.Currency - this._rewardAsked;
@@ -524,7 +524,7 @@ public class TitleScreenController : MenuController
         }
         else
         {
-            _currency.text = "$" + x; ;
+            _currency.text = "$" + currency; ;
         }
     }
 

@@ -90,13 +90,13 @@ public class StoreScreenController : MenuController
         MonoSingleton<PersistenceEngine>.Instance.Currency += _rewardAsked;
     }
 
-    private void UpdateDiamondCounter(int x)
+    private void UpdateDiamondCounter(int currency)
     {
         // Animate if from store and not load
-        int val;
-        int.TryParse((_currencyLabel.text ?? string.Empty).TrimStart('$'), out val);
+        int prevValue;
+        int.TryParse((_currencyLabel.text ?? string.Empty).TrimStart('$'), out prevValue);
 
-        if (x > val)
+        if (currency > prevValue)
         {
             float time = 0.5f;
             int from = MonoSingleton<PersistenceEngine>.Instance.Currency - _rewardAsked;
@@ -105,7 +105,7 @@ public class StoreScreenController : MenuController
             MonoSingleton<CanvasController>.Instance.CurrencyAnimation.Animate(time);
         }
         else
-            _currencyLabel.text = "$" + x.ToString();
+            _currencyLabel.text = "$" + currency.ToString();
 
         if (MonoSingleton<PersistenceEngine>.Instance.Tricks >= 150)
         {

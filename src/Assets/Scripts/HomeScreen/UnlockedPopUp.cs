@@ -33,20 +33,20 @@ public class UnlockedPopUp : MonoSingleton<UnlockedPopUp> {
         rot.SelectedAxis = Rotator.Axis.y;
         rot.Rotate = true;
 
-        var unusedCams = spawnPos.transform.childCount;
-        if (unusedCams == 4)
+        var childCount = spawnPos.transform.childCount;
+        if (childCount == 4)
         {
             Destroy(spawnPos.transform.GetChild(2).gameObject);
             Destroy(spawnPos.transform.GetChild(1).gameObject);
             Destroy(spawnPos.transform.GetChild(0).gameObject);
         }
-        else if (unusedCams == 3)
+        else if (childCount == 3)
         {
             Destroy(spawnPos.transform.GetChild(1).gameObject);
             Destroy(spawnPos.transform.GetChild(0).gameObject);
         }
 
-        if (unusedCams == 2)
+        if (childCount == 2)
         {
             Destroy(spawnPos.transform.GetChild(0).gameObject);
         }

@@ -53,8 +53,8 @@ public class UpgradeManager : MonoSingleton<UpgradeManager>
     {
         if (currentLevel > 0)
         {
-            var coins1 = currentLevel * 50;
-            double coins2 = coins1 + (coins1 / 10) * 3;
+            var price = currentLevel * 50;
+            double coins2 = price + (price / 10) * 3;
             return (int)coins2;
         }
 
