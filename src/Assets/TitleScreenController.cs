@@ -337,7 +337,7 @@ public class TitleScreenController : MenuController
     {
         GameObject labelGO = _levelCompleteLabel.gameObject;
         RectTransform labelRT = labelGO.GetComponent<RectTransform>();
-        Vector3 originalPos = (Vector3)labelRT.anchoredPosition;
+        Vector3 originalPos = labelRT.anchoredPosition;
         labelRT.localScale = Vector3.zero;
         labelGO.SetActive(true);
         _levelsBox.transform.localScale = Vector3.zero;

@@ -51,8 +51,6 @@ public class StoreController : MonoSingleton<StoreController>
 
             PersistenceEngine.Instance.StoreItems = storeItems;
 
-            StoreItemData data = PersistenceEngine.Instance.StoreItems[items[x].ID];
-
             GameObject storeItem = Instantiate(_guiItemPrefab);
             storeItem.transform.SetParent(parent, false);
             storeItem.GetComponent<StoreItemController>().Initialize(items[x]);

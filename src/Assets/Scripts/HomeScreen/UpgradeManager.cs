@@ -54,8 +54,7 @@ public class UpgradeManager : MonoSingleton<UpgradeManager>
         if (currentLevel > 0)
         {
             var price = currentLevel * 50;
-            double coins2 = price + (price / 10) * 3;
-            return (int)coins2;
+            return price + (price / 10) * 3;
         }
 
         return 50;
