@@ -40,7 +40,7 @@ public struct GameStats
 
 public class PersistenceEngine : MonoSingleton<PersistenceEngine>
 {
-    public delegate void DataEvent (int x);
+    public delegate void DataEvent (int value);
 
     public static event DataEvent OnCurrencyChange;
     public static event DataEvent OnRewardedVideoView;

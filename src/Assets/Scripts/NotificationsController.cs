@@ -111,10 +111,10 @@ public class NotificationsController : MonoSingleton<NotificationsController> {
 
 		// if it is now outside 3-7 pm, push it on to 3 pm the next day
 		int finalFire = fireAfter;
-		TimeSpan nightStart = new TimeSpan(15, 00, 0);
-		TimeSpan nightEnd = new TimeSpan(19, 00, 0);
+		TimeSpan windowStart = new TimeSpan(15, 00, 0);
+		TimeSpan windowEnd = new TimeSpan(19, 00, 0);
 		TimeSpan now = DateTime.Now.TimeOfDay;
-		if (now < nightStart || now > nightEnd)
+		if (now < windowStart || now > windowEnd)
 		{
 			DateTime nextNotificationEvent = (DateTime.Today.AddDays(1)).AddHours(15);  // 3pm
 			TimeSpan timeDiff = nextNotificationEvent - DateTime.Now;
@@ -122,9 +122,9 @@ public class NotificationsController : MonoSingleton<NotificationsController> {
 		}
 
         int hours = finalFire / 60 / 60;
-		int offlineRate = (int)Math.Ceiling((double)MonoSingleton<UpgradeManager>.Instance.CurrOfflines * hours);
+		int earnings = (int)Math.Ceiling((double)MonoSingleton<UpgradeManager>.Instance.CurrOfflines * hours);
 
-        string message = "Your Earnings are now available! Come and collect your $ " + offlineRate + "!";
+        string message = "Your Earnings are now available! Come and collect your $ " + earnings + "!";
 
         CrossPlatformNotification notification = CreateNotification(finalFire, eNotificationRepeatInterval.NONE, message);
 		MonoSingleton<PersistenceEngine>.Instance.OfflineEarningsLocalNotificationID = NPBinding.NotificationService.ScheduleLocalNotification(notification);
