@@ -490,7 +490,7 @@ public class TitleScreenController : MenuController
 	{
 		ShareSheet shareSheet = new ShareSheet();
 
-		shareSheet.Text = MonoSingleton<ScoreController>.Instance.CurrentScore.ToString() + " in #Tricks. My Level is " + MonoSingleton<PersistenceEngine>.Instance.Level.ToString(); 
+		shareSheet.Text = ScoreController.Instance.CurrentScore.ToString() + " in #Tricks. My Level is " + PersistenceEngine.Instance.Level.ToString(); 
 
 		shareSheet.AttachScreenShot();
 
@@ -506,7 +506,7 @@ public class TitleScreenController : MenuController
 
     void OfferwallAdCreditedEvent(Dictionary<string, object> dict) {
         int.TryParse((string)dict["credits"], out _rewardAsked);
-        MonoSingleton<PersistenceEngine>.Instance.Currency += _rewardAsked;
+        PersistenceEngine.Instance.Currency += _rewardAsked;
     }
 
     void UpdateDiamondCounter(int currency)

@@ -79,12 +79,12 @@ public class GameController : MonoSingleton<GameController>
             OnAppStart();
         }
         
-        MonoSingleton<LevelController>.Instance.OnStart();
-        MonoSingleton<TrackManager>.Instance.New();
-        MonoSingleton<RacersManager>.Instance.RaceSetup();
+        LevelController.Instance.OnStart();
+        TrackManager.Instance.New();
+        RacersManager.Instance.RaceSetup();
         
-        MonoSingleton<Challenges>.Instance.unlockedPrizesCheck();
-        MonoSingleton<DistanceBar>.Instance.SliderCheck();
+        Challenges.Instance.unlockedPrizesCheck();
+        DistanceBar.Instance.SliderCheck();
     }
 
     private void OnEnable()
@@ -114,7 +114,7 @@ public class GameController : MonoSingleton<GameController>
                 OnLose();
             }
 
-            MonoSingleton<CanvasController>.Instance.TransitionToGameOverScreen();
+            CanvasController.Instance.TransitionToGameOverScreen();
         }
         _audioSource.DOFade(0, 1f).OnComplete(() =>
         {
@@ -146,7 +146,7 @@ public class GameController : MonoSingleton<GameController>
             OnReset();
         }
 
-        MonoSingleton<DistanceBar>.Instance.SliderCheck();
+        DistanceBar.Instance.SliderCheck();
     }
 
     public void StartGame()
@@ -161,9 +161,9 @@ public class GameController : MonoSingleton<GameController>
         _audioSource.volume = 1;
         _audioSource.Play();
 
-        MonoSingleton<DistanceBar>.Instance.SliderCheck();
+        DistanceBar.Instance.SliderCheck();
 
-        MonoSingleton<RotationManager>.Instance.RaceStart();
+        RotationManager.Instance.RaceStart();
 
     }
 
@@ -190,26 +190,26 @@ public class GameController : MonoSingleton<GameController>
         _raceOver = true;
         _playing = false;
         _reviveAvailable = true;
-        if(MonoSingleton<PositionManager>.Instance.PlayerPos<4)
+        if(PositionManager.Instance.PlayerPos<4)
         {
-            MonoSingleton<PersistenceEngine>.Instance.RacesWithoutUpgradingBike++;
+            PersistenceEngine.Instance.RacesWithoutUpgradingBike++;
         }
-        MonoSingleton<PersistenceEngine>.Instance.Level++;
-        MonoSingleton<StoreController>.Instance.UpdateStore();
-        MonoSingleton<StoreController>.Instance.UpdateStore2();
-        int level = MonoSingleton<PersistenceEngine>.Instance.Level;
-        MonoSingleton<Challenges>.Instance.addScore();
-        MonoSingleton<Challenges>.Instance.unlockedPrizesCheck();
-        MonoSingleton<StoreController>.Instance.UpdateStore();
-        MonoSingleton<StoreController>.Instance.UpdateStore2();
+        PersistenceEngine.Instance.Level++;
+        StoreController.Instance.UpdateStore();
+        StoreController.Instance.UpdateStore2();
+        int level = PersistenceEngine.Instance.Level;
+        Challenges.Instance.addScore();
+        Challenges.Instance.unlockedPrizesCheck();
+        StoreController.Instance.UpdateStore();
+        StoreController.Instance.UpdateStore2();
 
         // Report leaderboard result
 		if (NPBinding.GameServices.LocalUser.IsAuthenticated)
 		{ 
-            NPBinding.GameServices.ReportScoreWithGlobalID(MonoSingleton<GameServicesController>.Instance.LeaderboardID, level, (bool _success, string _error) => {
+            NPBinding.GameServices.ReportScoreWithGlobalID(GameServicesController.Instance.LeaderboardID, level, (bool _success, string _error) => {
             }
              );
         }
-        MonoSingleton<CanvasController>.Instance.TransitionToRaceEndScreen();
+        CanvasController.Instance.TransitionToRaceEndScreen();
     }
 }

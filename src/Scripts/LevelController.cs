@@ -15,15 +15,15 @@ public class LevelController : MonoSingleton<LevelController> {
     }
 
     private void OnReset() {
-		CurrentLevel = MonoSingleton<PersistenceEngine>.Instance.Level;
+		CurrentLevel = PersistenceEngine.Instance.Level;
 		LevelInfo ();
-		MonoSingleton<TrackManager>.Instance.New ();
-		MonoSingleton<RacersManager>.Instance.RaceSetup ();
+		TrackManager.Instance.New ();
+		RacersManager.Instance.RaceSetup ();
     }
 
 	public void OnStart()
     {
-		CurrentLevel = MonoSingleton<PersistenceEngine>.Instance.Level;
+		CurrentLevel = PersistenceEngine.Instance.Level;
 		LevelInfo ();
     }
 

@@ -106,7 +106,7 @@ public class AIBike : MonoBehaviour {
         }
         else
         {
-            if (MonoSingleton<GameController>.Instance.Playing)
+            if (GameController.Instance.Playing)
             {
                 if (!inAir)
                 {
@@ -118,7 +118,7 @@ public class AIBike : MonoBehaviour {
                        
                         objectToMove.up = Vector3.Slerp(objectToMove.up, toUpPos, angleSpeed * Time.deltaTime);
 
-                        if (MonoSingleton<GameController>.Instance.Playing)
+                        if (GameController.Instance.Playing)
                         {
                             if (!impulse)
                             {
@@ -170,12 +170,12 @@ public class AIBike : MonoBehaviour {
 
         // bonus speed for staying atop the podium - max of 25% speed boost
         float multiplier = 1f;
-        if (MonoSingleton<PersistenceEngine>.Instance.RacesWithoutUpgradingBike > 0)
+        if (PersistenceEngine.Instance.RacesWithoutUpgradingBike > 0)
         {
-            multiplier = Mathf.Min(1f + (MonoSingleton<PersistenceEngine>.Instance.RacesWithoutUpgradingBike * 0.05f), 1.25f);
+            multiplier = Mathf.Min(1f + (PersistenceEngine.Instance.RacesWithoutUpgradingBike * 0.05f), 1.25f);
         }
 
-        speed = MonoSingleton<UpgradeManager>.Instance.CurrSpeed * (Random.Range(0.8f, 1.05f) * multiplier);
+        speed = UpgradeManager.Instance.CurrSpeed * (Random.Range(0.8f, 1.05f) * multiplier);
         boost = speed * 1.5f;
     }
 }

@@ -24,7 +24,7 @@ public class CameraFollow : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
-        if (MonoSingleton<GameController>.Instance._playing)
+        if (GameController.Instance._playing)
         {
             Camera.main.transform.position = player.transform.position + offset;
         }

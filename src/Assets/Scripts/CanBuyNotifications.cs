@@ -11,9 +11,9 @@ public class CanBuyNotifications : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        if (!MonoSingleton<GameController>.Instance._playing)
+        if (!GameController.Instance._playing)
         {
-            if (MonoSingleton<PersistenceEngine>.Instance.Currency >= MonoSingleton<UpgradeManager>.Instance.CurrSpeedCost)
+            if (PersistenceEngine.Instance.Currency >= UpgradeManager.Instance.CurrSpeedCost)
             {
                 notifBubbles[0].SetActive(true);
                 buyBubbles[3].gameObject.GetComponent<ShineAcross>().CanLoop = true;
@@ -28,7 +28,7 @@ public class CanBuyNotifications : MonoBehaviour {
                 buyBubbles[0].color = grey;
             }
 
-            if (MonoSingleton<PersistenceEngine>.Instance.Currency >= MonoSingleton<UpgradeManager>.Instance.CurrBoostCost)
+            if (PersistenceEngine.Instance.Currency >= UpgradeManager.Instance.CurrBoostCost)
             {
                 notifBubbles[1].SetActive(true);
                 buyBubbles[3].gameObject.GetComponent<ShineAcross>()._direction = ShineAcross.Direction.RightToLeft;
@@ -43,7 +43,7 @@ public class CanBuyNotifications : MonoBehaviour {
                 buyBubbles[1].color = grey;
             }
 
-            if (MonoSingleton<PersistenceEngine>.Instance.Currency >= MonoSingleton<UpgradeManager>.Instance.CurrTricksCost)
+            if (PersistenceEngine.Instance.Currency >= UpgradeManager.Instance.CurrTricksCost)
             {
                 notifBubbles[2].SetActive(true);
                 buyBubbles[3].gameObject.GetComponent<ShineAcross>()._direction = ShineAcross.Direction.RightToLeft;
@@ -58,7 +58,7 @@ public class CanBuyNotifications : MonoBehaviour {
                 buyBubbles[2].color = grey;
             }
 
-            if (MonoSingleton<PersistenceEngine>.Instance.Currency >= MonoSingleton<UpgradeManager>.Instance.CurrOfflinesCost)
+            if (PersistenceEngine.Instance.Currency >= UpgradeManager.Instance.CurrOfflinesCost)
             {
                 notifBubbles[3].SetActive(true);
                 buyBubbles[3].gameObject.GetComponent<ShineAcross>().CanLoop = true;

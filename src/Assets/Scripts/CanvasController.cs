@@ -132,7 +132,7 @@ private void OpenDailyRewardScreen() {
 
     public void TransitionToTitleScreen() {
         _topBar.SetActive(true);
-        MonoSingleton<GameController>.Instance.ResetGame();
+        GameController.Instance.ResetGame();
         InMainMenu = true;
 
         ManageScreens(_titleScreen);

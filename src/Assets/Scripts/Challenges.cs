@@ -13,9 +13,9 @@ public class Challenges : MonoSingleton<Challenges> {
 
     private void OnEnable()
     {
-        overallCrashes = MonoSingleton<PersistenceEngine>.Instance.OverallCrash;
-        overallFlips = MonoSingleton<PersistenceEngine>.Instance.OverallFlips;
-        overallScore = MonoSingleton<PersistenceEngine>.Instance.OverallScore;
+        overallCrashes = PersistenceEngine.Instance.OverallCrash;
+        overallFlips = PersistenceEngine.Instance.OverallFlips;
+        overallScore = PersistenceEngine.Instance.OverallScore;
     }
 
     public void RaceReset()
@@ -28,37 +28,37 @@ public class Challenges : MonoSingleton<Challenges> {
     {
         flips++;
 
-        MonoSingleton<PersistenceEngine>.Instance.OverallFlips++;
-        overallFlips = MonoSingleton<PersistenceEngine>.Instance.OverallFlips;
+        PersistenceEngine.Instance.OverallFlips++;
+        overallFlips = PersistenceEngine.Instance.OverallFlips;
 
-        MonoSingleton<StoreController>.Instance.UpdateStore();
-        MonoSingleton<StoreController>.Instance.UpdateStore2();
+        StoreController.Instance.UpdateStore();
+        StoreController.Instance.UpdateStore2();
     }
 
     public void addCrash()
     {
         
-        MonoSingleton<PersistenceEngine>.Instance.OverallCrash++;
-        overallCrashes = MonoSingleton<PersistenceEngine>.Instance.OverallCrash;
+        PersistenceEngine.Instance.OverallCrash++;
+        overallCrashes = PersistenceEngine.Instance.OverallCrash;
 
-        MonoSingleton<StoreController>.Instance.UpdateStore();
-        MonoSingleton<StoreController>.Instance.UpdateStore2(); 
+        StoreController.Instance.UpdateStore();
+        StoreController.Instance.UpdateStore2(); 
     }
 
     public void addScore()
     {
-        score += MonoSingleton<RotationManager>.Instance.NewCoinsTotal;
+        score += RotationManager.Instance.NewCoinsTotal;
 
-        MonoSingleton<PersistenceEngine>.Instance.OverallScore += score;
-        overallScore = MonoSingleton<PersistenceEngine>.Instance.OverallScore;
+        PersistenceEngine.Instance.OverallScore += score;
+        overallScore = PersistenceEngine.Instance.OverallScore;
 
-        MonoSingleton<StoreController>.Instance.UpdateStore();
-        MonoSingleton<StoreController>.Instance.UpdateStore2();
+        StoreController.Instance.UpdateStore();
+        StoreController.Instance.UpdateStore2();
     }
 
     public void unlockedPrizesCheck()
     {
-        MonoSingleton<PersistenceEngine>.Instance.CountUnlockedItems();
-        overallUnlocks = MonoSingleton<PersistenceEngine>.Instance.CountUnlockedItems();
+        PersistenceEngine.Instance.CountUnlockedItems();
+        overallUnlocks = PersistenceEngine.Instance.CountUnlockedItems();
     }
 }

@@ -21,9 +21,9 @@ public class ContinueScreenController : MenuController {
         IronSourceEvents.onRewardedVideoAdRewardedEvent += OnRewardReceived;
 
         _currentTimer = _reviveSeconds;
-            bool canRevive = MonoSingleton<GameController>.Instance.ReviveAvailable  && IronSource.Agent.isRewardedVideoAvailable();
+            bool canRevive = GameController.Instance.ReviveAvailable  && IronSource.Agent.isRewardedVideoAvailable();
         if (!canRevive) {
-            MonoSingleton<CanvasController>.Instance.TransitionToRaceCrashScreen();
+            CanvasController.Instance.TransitionToRaceCrashScreen();
         }
        
 
@@ -46,7 +46,7 @@ public class ContinueScreenController : MenuController {
         if (_gotRewardFromAd) {
             _gotRewardFromAd = false;
             Disable(() => {
-                MonoSingleton<CanvasController>.Instance.TransitionToRevivedGame();
+                CanvasController.Instance.TransitionToRevivedGame();
             });
             
         }
@@ -56,9 +56,9 @@ public class ContinueScreenController : MenuController {
         _currentTimer -= Time.deltaTime;
         _timerImage.fillAmount = _currentTimer / _reviveSeconds;
         if (_currentTimer <= 0) {
-            MonoSingleton<CanvasController>.Instance.TitleScreen.ShouldAutoPopLevelsBox = true;
+            CanvasController.Instance.TitleScreen.ShouldAutoPopLevelsBox = true;
             Disable(() => {
-                MonoSingleton<CanvasController>.Instance.TransitionToRaceCrashScreen();
+                CanvasController.Instance.TransitionToRaceCrashScreen();
             });
         }
     }
@@ -66,13 +66,13 @@ public class ContinueScreenController : MenuController {
 
     public void ButtonContinue() {
         _calledForReviveRV = true;
-        MonoSingleton<IronSourceController>.Instance.ShowContinueRewardedAd();
+        IronSourceController.Instance.ShowContinueRewardedAd();
     }
 
     public void ButtonNoThanks() {
-        MonoSingleton<CanvasController>.Instance.TitleScreen.ShouldAutoPopLevelsBox = true;
+        CanvasController.Instance.TitleScreen.ShouldAutoPopLevelsBox = true;
         Disable(() => {
-            MonoSingleton<CanvasController>.Instance.TransitionToRaceCrashScreen();
+            CanvasController.Instance.TransitionToRaceCrashScreen();
         });
     }
 

@@ -48,21 +48,21 @@ public class DailyRewardScreenController : MenuController {
     protected override void Awake() {
         if (!ShouldEnable()) {
             gameObject.SetActive(false);
-            MonoSingleton<NotificationsController>.Instance.UnscheduleDailyRewardNotification();
+            NotificationsController.Instance.UnscheduleDailyRewardNotification();
         }
         base.Awake();
-        _diamondsLabel.text = "$" + MonoSingleton<PersistenceEngine>.Instance.Currency;
+        _diamondsLabel.text = "$" + PersistenceEngine.Instance.Currency;
         UnityEngine.UI.Image[] images = new UnityEngine.UI.Image[] { _dayOneImage, _dayTwoImage, _dayThreeImage, _dayFourImage, _dayFiveImage };
         Sprite[] doneSprites = new Sprite[] { _dayOneDone, _dayTwoDone, _dayThreeDone, _dayFourDone, _dayFiveDone };
 
-        for(int i = 0; i <= MonoSingleton<PersistenceEngine>.Instance.DailyRewardPosition % 5; i++) {
+        for(int i = 0; i <= PersistenceEngine.Instance.DailyRewardPosition % 5; i++) {
             images[i].sprite = doneSprites[i];
             _currentReward = _rewards[i];
         }
 
-        images[MonoSingleton<PersistenceEngine>.Instance.DailyRewardPosition % 5].material = _spriteFlashMaterial;
+        images[PersistenceEngine.Instance.DailyRewardPosition % 5].material = _spriteFlashMaterial;
 
-        _currentFifthDayPrize = _fifthDayPrizes[MonoSingleton<PersistenceEngine>.Instance.DailyRewardPosition / 5];
+        _currentFifthDayPrize = _fifthDayPrizes[PersistenceEngine.Instance.DailyRewardPosition / 5];
 
         _prefabPreview = Instantiate(_currentFifthDayPrize.Prefab);
         _prefabPreview.layer = 5;
@@ -110,34 +110,34 @@ public class DailyRewardScreenController : MenuController {
     }
 
     private void ExecuteReward(bool isDailyReward = true) {
-        int fromCurrency = MonoSingleton<PersistenceEngine>.Instance.Currency;
-        MonoSingleton<PersistenceEngine>.Instance.Currency += _currentReward;
-        int toCurrency = MonoSingleton<PersistenceEngine>.Instance.Currency;
+        int fromCurrency = PersistenceEngine.Instance.Currency;
+        PersistenceEngine.Instance.Currency += _currentReward;
+        int toCurrency = PersistenceEngine.Instance.Currency;
 
         if (isDailyReward) {
-            MonoSingleton<PersistenceEngine>.Instance.DailyRewardLastDate = DateTime.Now;
-            MonoSingleton<PersistenceEngine>.Instance.DailyRewardPosition++;
+            PersistenceEngine.Instance.DailyRewardLastDate = DateTime.Now;
+            PersistenceEngine.Instance.DailyRewardPosition++;
 
-            MonoSingleton<ScoreController>.Instance.AnimateLabelCount(fromCurrency, toCurrency, _diamondsLabel);
-            MonoSingleton<CanvasController>.Instance.CurrencyAnimation.Animate();
+            ScoreController.Instance.AnimateLabelCount(fromCurrency, toCurrency, _diamondsLabel);
+            CanvasController.Instance.CurrencyAnimation.Animate();
 
-            _diamondsLabel.text = "$" + MonoSingleton<PersistenceEngine>.Instance.Currency;
+            _diamondsLabel.text = "$" + PersistenceEngine.Instance.Currency;
 
-            if (MonoSingleton<PersistenceEngine>.Instance.DailyRewardPosition % 5 == 4) {
-                var prize = _fifthDayPrizes[MonoSingleton<PersistenceEngine>.Instance.DailyRewardPosition / 5];
+            if (PersistenceEngine.Instance.DailyRewardPosition % 5 == 4) {
+                var prize = _fifthDayPrizes[PersistenceEngine.Instance.DailyRewardPosition / 5];
                 if(prize.ItemType == StoreItem.Type.Bike) {
-                    MonoSingleton<NotificationsController>.Instance.ScheduleDailyRewardNotification(0);
+                    NotificationsController.Instance.ScheduleDailyRewardNotification(0);
                 }else {
-                    MonoSingleton<NotificationsController>.Instance.ScheduleDailyRewardNotification(-1);
+                    NotificationsController.Instance.ScheduleDailyRewardNotification(-1);
                 }
             } else {
-                MonoSingleton<NotificationsController>.Instance.ScheduleDailyRewardNotification(_rewards[MonoSingleton<PersistenceEngine>.Instance.DailyRewardPosition % 5]);
+                NotificationsController.Instance.ScheduleDailyRewardNotification(_rewards[PersistenceEngine.Instance.DailyRewardPosition % 5]);
             }
         } else {
             Disable(()=> {
-                MonoSingleton<CanvasController>.Instance.OpenOfflineRewardScreen();
-                MonoSingleton<ScoreController>.Instance.AnimateLabelCount(fromCurrency, toCurrency, _titleScreenDiamondsLabel);
-                MonoSingleton<CanvasController>.Instance.CurrencyAnimation.Animate();
+                CanvasController.Instance.OpenOfflineRewardScreen();
+                ScoreController.Instance.AnimateLabelCount(fromCurrency, toCurrency, _titleScreenDiamondsLabel);
+                CanvasController.Instance.CurrencyAnimation.Animate();
             });
         }
         
@@ -175,10 +175,10 @@ public class DailyRewardScreenController : MenuController {
     public void ButtonClaim() {
 
         if(OnRewardClaimed != null) {
-            OnRewardClaimed(MonoSingleton<PersistenceEngine>.Instance.DailyRewardPosition);
+            OnRewardClaimed(PersistenceEngine.Instance.DailyRewardPosition);
         }
 
-        if(MonoSingleton<PersistenceEngine>.Instance.DailyRewardPosition % 5 < 4) {
+        if(PersistenceEngine.Instance.DailyRewardPosition % 5 < 4) {
             ExecuteReward();
             _claimButton.SetActive(false);
             bool rvAvailable = IronSource.Agent.isRewardedVideoAvailable();
@@ -202,29 +202,29 @@ public class DailyRewardScreenController : MenuController {
             seq.OnComplete(() => {
                 _closeButton.Fade();
                 _closePanel.SetActive(true);
-                MonoSingleton<PersistenceEngine>.Instance.DailyRewardLastDate = DateTime.Now;
-                MonoSingleton<PersistenceEngine>.Instance.DailyRewardPosition++;
-                MonoSingleton<PersistenceEngine>.Instance.StoreItemUnlock(_currentFifthDayPrize.ID);
-                MonoSingleton<NotificationsController>.Instance.ScheduleDailyRewardNotification(_rewards[0]);
+                PersistenceEngine.Instance.DailyRewardLastDate = DateTime.Now;
+                PersistenceEngine.Instance.DailyRewardPosition++;
+                PersistenceEngine.Instance.StoreItemUnlock(_currentFifthDayPrize.ID);
+                NotificationsController.Instance.ScheduleDailyRewardNotification(_rewards[0]);
             });
         }
     }
 
     public void ButtonRewardVideo() {
         _calledForRV = true;
-        MonoSingleton<IronSourceController>.Instance.ShowDailyRewardRewardedAd();
+        IronSourceController.Instance.ShowDailyRewardRewardedAd();
 
     }
 
     public void ButtonClose() {
         Disable(() => {
-            MonoSingleton<CanvasController>.Instance.OpenOfflineRewardScreen();
+            CanvasController.Instance.OpenOfflineRewardScreen();
         });
     }
 
     #endregion
     public bool ShouldEnable() {
-        if ((DateTime.Now - MonoSingleton<PersistenceEngine>.Instance.DailyRewardLastDate).TotalHours > 24 && MonoSingleton<PersistenceEngine>.Instance.DailyRewardPosition < (_fifthDayPrizes.Length*5)) {
+        if ((DateTime.Now - PersistenceEngine.Instance.DailyRewardLastDate).TotalHours > 24 && PersistenceEngine.Instance.DailyRewardPosition < (_fifthDayPrizes.Length*5)) {
             return true;
         }
         return false;

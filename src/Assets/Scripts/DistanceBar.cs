@@ -20,11 +20,11 @@ public class DistanceBar : MonoSingleton<DistanceBar> {
     public void SliderCheck () {
         slider.value = 0;
         slider.minValue = 0;
-        total = MonoSingleton<LevelController>.Instance.LevelLength * 42;
+        total = LevelController.Instance.LevelLength * 42;
         slider.maxValue = total;
 
-        currentT.text = (MonoSingleton<PersistenceEngine>.Instance.Level + 1) + string.Empty;
-        nextT.text = (MonoSingleton<PersistenceEngine>.Instance.Level + 2) + string.Empty;
+        currentT.text = (PersistenceEngine.Instance.Level + 1) + string.Empty;
+        nextT.text = (PersistenceEngine.Instance.Level + 2) + string.Empty;
 
     }
 
@@ -32,7 +32,7 @@ public class DistanceBar : MonoSingleton<DistanceBar> {
     void Update () {
         if (slider != null)
         {
-            slider.value = (MonoSingleton<GameController>.Instance.Player.transform.position.z);
+            slider.value = (GameController.Instance.Player.transform.position.z);
         }
     }
 }

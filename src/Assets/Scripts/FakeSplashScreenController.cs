@@ -32,7 +32,7 @@ public class FakeSplashScreenController : MonoBehaviour {
         _secondsCounter += Time.deltaTime;
 
         if (_secondsCounter >= _secondsToDisable) {
-            MonoSingleton<IronSourceController>.Instance.ShouldDisplaySplashInterstitial = false;
+            IronSourceController.Instance.ShouldDisplaySplashInterstitial = false;
             gameObject.SetActive(false);
         }
     }

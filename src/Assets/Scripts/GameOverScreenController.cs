@@ -26,7 +26,7 @@ public class GameOverScreenController : MenuController {
         base.OnEnable();
         _currentTimer = _reviveSeconds;
         _reviveCounterLabel.text = _reviveSeconds.ToString();
-        if(!MonoSingleton<GameController>.Instance.ReviveAvailable) {
+        if(!GameController.Instance.ReviveAvailable) {
             _reviveButton.SetActive(false);
         } else {
             _reviveButton.SetActive(true);
@@ -35,9 +35,9 @@ public class GameOverScreenController : MenuController {
         Invoke("AddHeartbeat", 0.5F);
         Invoke("AnimateInstructions", 0.5F);
 
-        _scoreLabel.text = "$" + MonoSingleton<ScoreController>.Instance.CurrentScore;
-        _highscoreLabel.text = MonoSingleton<PersistenceEngine>.Instance.HighScore.ToString();
-        if(MonoSingleton<ScoreController>.Instance.Highscore) {
+        _scoreLabel.text = "$" + ScoreController.Instance.CurrentScore;
+        _highscoreLabel.text = PersistenceEngine.Instance.HighScore.ToString();
+        if(ScoreController.Instance.Highscore) {
             _newHighscoreImage.SetActive(true);
             Vector3 targetPos = Camera.main.transform.position - new Vector3(0, 1, 0) * Camera.main.orthographicSize;
             _particleEffect = SimplePool.Spawn(_highscorePS, targetPos, _highscorePS.transform.rotation);
@@ -90,7 +90,7 @@ public class GameOverScreenController : MenuController {
     public void ButtonRevive() {
         CancelInvoke();
         Disable(() => {
-            MonoSingleton<CanvasController>.Instance.TransitionToRevivedGame();
+            CanvasController.Instance.TransitionToRevivedGame();
         });
         _allowRestart = false;
     }
@@ -113,7 +113,7 @@ public class GameOverScreenController : MenuController {
             CancelInvoke();
             if (_allowRestart) {
                 Disable(() => {
-                    MonoSingleton<CanvasController>.Instance.TransitionToGame();
+                    CanvasController.Instance.TransitionToGame();
                 });
             }
         }

@@ -10,24 +10,24 @@ public class GameplayScreenManager : MonoBehaviour{
 
     private void OnEnable()
     {
-        currentLevelT.text = (MonoSingleton<PersistenceEngine>.Instance.Level + 1) + string.Empty;
-        nextLevelT.text = (MonoSingleton<PersistenceEngine>.Instance.Level + 2) + string.Empty;
-        currencyT.text = MonoSingleton<PersistenceEngine>.Instance.Currency.ToString();
+        currentLevelT.text = (PersistenceEngine.Instance.Level + 1) + string.Empty;
+        nextLevelT.text = (PersistenceEngine.Instance.Level + 2) + string.Empty;
+        currencyT.text = PersistenceEngine.Instance.Currency.ToString();
     }
 
     private void Update()
     {
-        currencyT.text = "$" + MonoSingleton<PersistenceEngine>.Instance.Currency.ToString();
-        rotationCoins.text = "$" + MonoSingleton<RotationManager>.Instance.NewCoinsTotal.ToString();
+        currencyT.text = "$" + PersistenceEngine.Instance.Currency.ToString();
+        rotationCoins.text = "$" + RotationManager.Instance.NewCoinsTotal.ToString();
 
         if(currentPos == 0 || currentPos == 1)
         {
             currentPosT.text = "1st";
         }
 
-        if (MonoSingleton<PositionManager>.Instance.PlayerPos != currentPos)
+        if (PositionManager.Instance.PlayerPos != currentPos)
         {
-            currentPos = MonoSingleton<PositionManager>.Instance.PlayerPos;
+            currentPos = PositionManager.Instance.PlayerPos;
             currentPosT.text = AddOrdinal(currentPos);
            
             if(currentPos == 0)

@@ -80,11 +80,11 @@ public class IronSourceController : MonoSingleton<IronSourceController>
 		Dictionary<string, string> customs = new Dictionary<string, string>();
         int dayRetained = 0;
 
-        if(MonoSingleton<PersistenceEngine>.Instance.InstallDate == default(System.DateTime))
+        if(PersistenceEngine.Instance.InstallDate == default(System.DateTime))
         {
-            MonoSingleton<PersistenceEngine>.Instance.InstallDate = System.DateTime.Now;
+            PersistenceEngine.Instance.InstallDate = System.DateTime.Now;
         }else{
-           dayRetained = (int)(System.DateTime.Now - MonoSingleton<PersistenceEngine>.Instance.InstallDate).TotalDays;
+           dayRetained = (int)(System.DateTime.Now - PersistenceEngine.Instance.InstallDate).TotalDays;
         }
 
         customs.Add("Day3Retained", dayRetained.ToString());
@@ -107,7 +107,7 @@ public class IronSourceController : MonoSingleton<IronSourceController>
             IronSource.Agent.setAdaptersDebug(true);
         }
 
-        if (MonoSingleton<SettingsController>.Instance.Ads)
+        if (SettingsController.Instance.Ads)
         {
             IronSource.Agent.loadBanner(IronSourceBannerSize.SMART_BANNER, IronSourceBannerPosition.BOTTOM,
                                         _bannerPlacementName);
@@ -350,7 +350,7 @@ public class IronSourceController : MonoSingleton<IronSourceController>
 
     void ResumeApp()
     {
-        if(MonoSingleton<SettingsController>.Instance.Music)
+        if(SettingsController.Instance.Music)
         {
             AudioListener.pause = false;
         }
@@ -361,7 +361,7 @@ public class IronSourceController : MonoSingleton<IronSourceController>
     {
         if(!IronSource.Agent.isRewardedVideoAvailable())
         {
-            MonoSingleton<CanvasController>.Instance.ShowNoRVWindow();
+            CanvasController.Instance.ShowNoRVWindow();
             return false;
         }
 		
@@ -371,7 +371,7 @@ public class IronSourceController : MonoSingleton<IronSourceController>
 
     bool ShowInterstitial(string placementName)
     {
-        if(!MonoSingleton<SettingsController>.Instance.Ads || !IronSource.Agent.isInterstitialReady() ||
+        if(!SettingsController.Instance.Ads || !IronSource.Agent.isInterstitialReady() ||
            IronSource.Agent.isInterstitialPlacementCapped(placementName))
         {
             return false;
@@ -390,7 +390,7 @@ public class IronSourceController : MonoSingleton<IronSourceController>
     {
         string placementName;
 
-        if(MonoSingleton<GameController>.Instance.Mode == GameMode.Endless)
+        if(GameController.Instance.Mode == GameMode.Endless)
         {
             placementName = _rvPlacementContinue;
         }
@@ -445,7 +445,7 @@ public class IronSourceController : MonoSingleton<IronSourceController>
     public bool ShowDeathInterstitial()
     {
         string placementName;
-        if(MonoSingleton<GameController>.Instance.Mode == GameMode.Endless)
+        if(GameController.Instance.Mode == GameMode.Endless)
         {
 			placementName = _interstitialPlacementDeath;
 		}else{

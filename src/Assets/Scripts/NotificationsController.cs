@@ -34,15 +34,15 @@ public class NotificationsController : MonoSingleton<NotificationsController> {
 
 	private void DidLaunchWithLocalNotificationEvent(CrossPlatformNotification _notification)
 	{
-		if (MonoSingleton<PersistenceEngine>.Instance.OfflineEarningsLocalNotificationID == _notification.GetNotificationID())
+		if (PersistenceEngine.Instance.OfflineEarningsLocalNotificationID == _notification.GetNotificationID())
 		{
-			MonoSingleton<PersistenceEngine>.Instance.OfflineEarningsNotificationOpenCount++;
-			GameAnalytics.NewDesignEvent("Notification:OfflineEarning:" + MonoSingleton<PersistenceEngine>.Instance.OfflineEarningsNotificationOpenCount);
+			PersistenceEngine.Instance.OfflineEarningsNotificationOpenCount++;
+			GameAnalytics.NewDesignEvent("Notification:OfflineEarning:" + PersistenceEngine.Instance.OfflineEarningsNotificationOpenCount);
 		}
 		else
 		{
-			MonoSingleton<PersistenceEngine>.Instance.DailyRewardNotificationOpenCount++;
-			GameAnalytics.NewDesignEvent("Notification:DailyReward:" + MonoSingleton<PersistenceEngine>.Instance.DailyRewardNotificationOpenCount);
+			PersistenceEngine.Instance.DailyRewardNotificationOpenCount++;
+			GameAnalytics.NewDesignEvent("Notification:DailyReward:" + PersistenceEngine.Instance.DailyRewardNotificationOpenCount);
 		}
 
 
@@ -101,7 +101,7 @@ public class NotificationsController : MonoSingleton<NotificationsController> {
         }
 
         CrossPlatformNotification notification = CreateNotification(fireAfter, eNotificationRepeatInterval.NONE, message);
-		MonoSingleton<PersistenceEngine>.Instance.DailyRewardLocalNotificationID = NPBinding.NotificationService.ScheduleLocalNotification(notification);
+		PersistenceEngine.Instance.DailyRewardLocalNotificationID = NPBinding.NotificationService.ScheduleLocalNotification(notification);
 	}
 
 	public void ScheduleOfflineEarningNotification()
@@ -122,21 +122,21 @@ public class NotificationsController : MonoSingleton<NotificationsController> {
 		}
 
         int hours = finalFire / 60 / 60;
-		int earnings = (int)Math.Ceiling((double)MonoSingleton<UpgradeManager>.Instance.CurrOfflines * hours);
+		int earnings = (int)Math.Ceiling((double)UpgradeManager.Instance.CurrOfflines * hours);
 
         string message = "Your Earnings are now available! Come and collect your $ " + earnings + "!";
 
         CrossPlatformNotification notification = CreateNotification(finalFire, eNotificationRepeatInterval.NONE, message);
-		MonoSingleton<PersistenceEngine>.Instance.OfflineEarningsLocalNotificationID = NPBinding.NotificationService.ScheduleLocalNotification(notification);
+		PersistenceEngine.Instance.OfflineEarningsLocalNotificationID = NPBinding.NotificationService.ScheduleLocalNotification(notification);
 	}
 
 	public void UnscheduleOfflineEarningNotification()
 	{
-		NPBinding.NotificationService.CancelLocalNotification(MonoSingleton<PersistenceEngine>.Instance.OfflineEarningsLocalNotificationID);
+		NPBinding.NotificationService.CancelLocalNotification(PersistenceEngine.Instance.OfflineEarningsLocalNotificationID);
 	}
 	public void UnscheduleDailyRewardNotification()
 	{
-		NPBinding.NotificationService.CancelLocalNotification(MonoSingleton<PersistenceEngine>.Instance.DailyRewardLocalNotificationID);
+		NPBinding.NotificationService.CancelLocalNotification(PersistenceEngine.Instance.DailyRewardLocalNotificationID);
 	}
 
     #endregion

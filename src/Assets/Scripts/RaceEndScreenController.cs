@@ -46,7 +46,7 @@ public class RaceEndScreenController : MenuController
         IronSourceEvents.onRewardedVideoAdClosedEvent += OnRewardedVideoClosed;
         IronSourceEvents.onRewardedVideoAdRewardedEvent += OnRewardReceived;
 
-        currentPos = MonoSingleton<PositionManager>.Instance.PlayerPos;
+        currentPos = PositionManager.Instance.PlayerPos;
 
         for (int i = 0; i < leaderboardObjects.Length; i++)
         {
@@ -54,24 +54,24 @@ public class RaceEndScreenController : MenuController
             leaderboardObjects[i].GetComponent<LeaderboardPosInfo>().name.text = playerNames[rnd];
 			int currency = Random.Range(15, 30);
 				   
-			leaderboardObjects[i].GetComponent<LeaderboardPosInfo>().score.text = "$" + (currency * MonoSingleton<UpgradeManager>.Instance.CurrTricks).ToString();
+			leaderboardObjects[i].GetComponent<LeaderboardPosInfo>().score.text = "$" + (currency * UpgradeManager.Instance.CurrTricks).ToString();
         }
 
         leaderboardObjects[currentPos - 1].GetComponent<LeaderboardPosInfo>().name.text = "You";
-        winningsT.text = "$" + MonoSingleton<RotationManager>.Instance.NewCoinsTotal.ToString();
-        leaderboardObjects[currentPos - 1].GetComponent<LeaderboardPosInfo>().score.text = "$" + MonoSingleton<RotationManager>.Instance.NewCoinsTotal + "";
+        winningsT.text = "$" + RotationManager.Instance.NewCoinsTotal.ToString();
+        leaderboardObjects[currentPos - 1].GetComponent<LeaderboardPosInfo>().score.text = "$" + RotationManager.Instance.NewCoinsTotal + "";
 
         int curr;
         switch (currentPos)
         {
             case 1:
-                curr = MonoSingleton<RotationManager>.Instance.NewCoinsTotal * 10; break;
+                curr = RotationManager.Instance.NewCoinsTotal * 10; break;
             case 2:
-                curr = MonoSingleton<RotationManager>.Instance.NewCoinsTotal * 5; break;
+                curr = RotationManager.Instance.NewCoinsTotal * 5; break;
             case 3:
-                curr = MonoSingleton<RotationManager>.Instance.NewCoinsTotal * 2; break;
+                curr = RotationManager.Instance.NewCoinsTotal * 2; break;
             default:
-                curr = MonoSingleton<RotationManager>.Instance.NewCoinsTotal; break;
+                curr = RotationManager.Instance.NewCoinsTotal; break;
         }
         _rewardLabelAmount.text = "DOuBLE $ " + curr * 2 + " ";
         _rewardLabelAmount1.text = "Collect $ " + curr + " ";
@@ -94,13 +94,13 @@ public class RaceEndScreenController : MenuController
         switch (currentPos)
         {
             case 1:
-                MonoSingleton<PersistenceEngine>.Instance.Currency += MonoSingleton<RotationManager>.Instance.NewCoinsTotal * 10; break;
+                PersistenceEngine.Instance.Currency += RotationManager.Instance.NewCoinsTotal * 10; break;
             case 2:
-                MonoSingleton<PersistenceEngine>.Instance.Currency += MonoSingleton<RotationManager>.Instance.NewCoinsTotal * 5; break;
+                PersistenceEngine.Instance.Currency += RotationManager.Instance.NewCoinsTotal * 5; break;
             case 3:
-                MonoSingleton<PersistenceEngine>.Instance.Currency += MonoSingleton<RotationManager>.Instance.NewCoinsTotal * 2; break;
+                PersistenceEngine.Instance.Currency += RotationManager.Instance.NewCoinsTotal * 2; break;
             default:
-                MonoSingleton<PersistenceEngine>.Instance.Currency += MonoSingleton<RotationManager>.Instance.NewCoinsTotal; break;
+                PersistenceEngine.Instance.Currency += RotationManager.Instance.NewCoinsTotal; break;
         }
 
         if (OnRaceEnd != null)
@@ -109,8 +109,8 @@ public class RaceEndScreenController : MenuController
         }
 
         Disable(()=>{
-            MonoSingleton<CanvasController>.Instance.TransitionToTitleScreen();
-            MonoSingleton<CanvasController>.Instance.CurrencyAnimation.Animate(0f);
+            CanvasController.Instance.TransitionToTitleScreen();
+            CanvasController.Instance.CurrencyAnimation.Animate(0f);
         });
     }
 
@@ -121,13 +121,13 @@ public class RaceEndScreenController : MenuController
         switch (currentPos)
         {
             case 1:
-                MonoSingleton<PersistenceEngine>.Instance.Currency += MonoSingleton<RotationManager>.Instance.NewCoinsTotal * 10 * 2; break;
+                PersistenceEngine.Instance.Currency += RotationManager.Instance.NewCoinsTotal * 10 * 2; break;
             case 2:
-                MonoSingleton<PersistenceEngine>.Instance.Currency += MonoSingleton<RotationManager>.Instance.NewCoinsTotal * 5 * 2; break;
+                PersistenceEngine.Instance.Currency += RotationManager.Instance.NewCoinsTotal * 5 * 2; break;
             case 3:
-                MonoSingleton<PersistenceEngine>.Instance.Currency += MonoSingleton<RotationManager>.Instance.NewCoinsTotal * 2 * 2; break;
+                PersistenceEngine.Instance.Currency += RotationManager.Instance.NewCoinsTotal * 2 * 2; break;
             default:
-                MonoSingleton<PersistenceEngine>.Instance.Currency += MonoSingleton<RotationManager>.Instance.NewCoinsTotal * 2; break;
+                PersistenceEngine.Instance.Currency += RotationManager.Instance.NewCoinsTotal * 2; break;
         }
 
         if (OnRaceEnd != null)
@@ -136,7 +136,7 @@ public class RaceEndScreenController : MenuController
         }
 
         Disable(() => {
-            MonoSingleton<CanvasController>.Instance.TransitionToTitleScreen();
+            CanvasController.Instance.TransitionToTitleScreen();
         });
     }
 
@@ -155,7 +155,7 @@ public class RaceEndScreenController : MenuController
 	public void ButtonRewardVideo()
 	{
         _calledForRV = true;
-        MonoSingleton<IronSourceController>.Instance.ShowDailyRewardRewardedAd();
+        IronSourceController.Instance.ShowDailyRewardRewardedAd();
     }
 	#endregion
 }

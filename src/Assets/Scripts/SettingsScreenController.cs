@@ -26,8 +26,8 @@ public class SettingsScreenController : MonoBehaviour
 	/// </summary>
     public void ButtonRestoreIAP()
 	{
-        MonoSingleton<AdsController>.Instance.OverrideFocusInterstitial = true;
-		MonoSingleton<IAPController>.Instance.RestorePurchases();
+        AdsController.Instance.OverrideFocusInterstitial = true;
+		IAPController.Instance.RestorePurchases();
 	}
 
 	/// <summary>
@@ -35,7 +35,7 @@ public class SettingsScreenController : MonoBehaviour
 	/// </summary>
 	public void ButtonLeaderboard()
 	{
-		MonoSingleton<GameServicesController>.Instance.ShowLeaderboard();
+		GameServicesController.Instance.ShowLeaderboard();
 	}
 
 	/// <summary>
@@ -43,7 +43,7 @@ public class SettingsScreenController : MonoBehaviour
 	/// </summary>
 	public void ButtonHaptic()
 	{
-        MonoSingleton<SettingsController>.Instance.ToggleVibration();
+        SettingsController.Instance.ToggleVibration();
 	}
 
 	/// <summary>

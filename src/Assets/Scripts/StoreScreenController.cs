@@ -25,22 +25,22 @@ public class StoreScreenController : MenuController
         IronSourceEvents.onRewardedVideoAdRewardedEvent += OnRewardReceived;
         IronSourceEvents.onOfferwallAdCreditedEvent += OfferwallAdCreditedEvent;
 
-        _currencyLabel.text = "$"+MonoSingleton<PersistenceEngine>.Instance.Currency.ToString();
-        MonoSingleton<StoreController>.Instance.UpdateStore();
+        _currencyLabel.text = "$"+PersistenceEngine.Instance.Currency.ToString();
+        StoreController.Instance.UpdateStore();
 
-        if (MonoSingleton<PersistenceEngine>.Instance.Tricks >= 150)
+        if (PersistenceEngine.Instance.Tricks >= 150)
         {
             _videoText.text = "+$10000";
         }
-        else if (MonoSingleton<PersistenceEngine>.Instance.Tricks >= 100)
+        else if (PersistenceEngine.Instance.Tricks >= 100)
         {
             _videoText.text = "+$5000";
         }
-        else if (MonoSingleton<PersistenceEngine>.Instance.Tricks >= 50)
+        else if (PersistenceEngine.Instance.Tricks >= 50)
         {
             _videoText.text = "+$2500";
         }
-        else if (MonoSingleton<PersistenceEngine>.Instance.Tricks >= 20)
+        else if (PersistenceEngine.Instance.Tricks >= 20)
         {
             _videoText.text = "+$1000";
         }
@@ -76,10 +76,10 @@ public class StoreScreenController : MenuController
         if (_gotRewardFromAd)
         {
             _gotRewardFromAd = false;
-            if (_currentPlacement.getPlacementName() == MonoSingleton<IronSourceController>.Instance.RVPlacementPlus100Shop)
+            if (_currentPlacement.getPlacementName() == IronSourceController.Instance.RVPlacementPlus100Shop)
             {
-                MonoSingleton<PersistenceEngine>.Instance.Currency += _rewardAsked;
-                _currencyLabel.text = "$" + MonoSingleton<PersistenceEngine>.Instance.Currency.ToString() + "";
+                PersistenceEngine.Instance.Currency += _rewardAsked;
+                _currencyLabel.text = "$" + PersistenceEngine.Instance.Currency.ToString() + "";
             }
         }
     }
@@ -87,7 +87,7 @@ public class StoreScreenController : MenuController
     void OfferwallAdCreditedEvent(Dictionary<string, object> dict)
     {
         int.TryParse((string)dict["credits"], out _rewardAsked);
-        MonoSingleton<PersistenceEngine>.Instance.Currency += _rewardAsked;
+        PersistenceEngine.Instance.Currency += _rewardAsked;
     }
 
     private void UpdateDiamondCounter(int currency)
@@ -99,27 +99,27 @@ public class StoreScreenController : MenuController
         if (currency > prevValue)
         {
             float time = 0.5f;
-            int from = MonoSingleton<PersistenceEngine>.Instance.Currency - _rewardAsked;
-            int to = MonoSingleton<PersistenceEngine>.Instance.Currency;
-            MonoSingleton<ScoreController>.Instance.AnimateLabelCount(from, to, _currencyLabel, time);
-            MonoSingleton<CanvasController>.Instance.CurrencyAnimation.Animate(time);
+            int from = PersistenceEngine.Instance.Currency - _rewardAsked;
+            int to = PersistenceEngine.Instance.Currency;
+            ScoreController.Instance.AnimateLabelCount(from, to, _currencyLabel, time);
+            CanvasController.Instance.CurrencyAnimation.Animate(time);
         }
         else
             _currencyLabel.text = "$" + currency.ToString();
 
-        if (MonoSingleton<PersistenceEngine>.Instance.Tricks >= 150)
+        if (PersistenceEngine.Instance.Tricks >= 150)
         {
             _videoText.text = "+$10000";
         }
-        else if (MonoSingleton<PersistenceEngine>.Instance.Tricks >= 100)
+        else if (PersistenceEngine.Instance.Tricks >= 100)
         {
             _videoText.text = "+$5000";
         }
-        else if (MonoSingleton<PersistenceEngine>.Instance.Tricks >= 50)
+        else if (PersistenceEngine.Instance.Tricks >= 50)
         {
             _videoText.text = "+$2500";
         }
-        else if (MonoSingleton<PersistenceEngine>.Instance.Tricks >= 20)
+        else if (PersistenceEngine.Instance.Tricks >= 20)
         {
             _videoText.text = "+$1000";
         }
@@ -136,10 +136,10 @@ public class StoreScreenController : MenuController
     public void ButtonBack()
 	{
         IdleCheck.ReportAction();
-        MonoSingleton<CanvasController>.Instance.TitleScreen.ShouldAutoPopLevelsBox = true;
+        CanvasController.Instance.TitleScreen.ShouldAutoPopLevelsBox = true;
 
         Disable(()=>{
-			MonoSingleton<CanvasController>.Instance.TransitionToTitleScreen();
+			CanvasController.Instance.TransitionToTitleScreen();
 		});
 	}
 
@@ -150,22 +150,22 @@ public class StoreScreenController : MenuController
     {
         IdleCheck.ReportAction();
 
-        if (MonoSingleton<PersistenceEngine>.Instance.Tricks >= 150)
+        if (PersistenceEngine.Instance.Tricks >= 150)
         {
             _videoText.text = "+$10000";
             _rewardAsked = 10000;
         }
-        else if (MonoSingleton<PersistenceEngine>.Instance.Tricks >= 100)
+        else if (PersistenceEngine.Instance.Tricks >= 100)
         {
             _videoText.text = "+$5000";
             _rewardAsked = 5000;
         }
-        else if (MonoSingleton<PersistenceEngine>.Instance.Tricks >= 50)
+        else if (PersistenceEngine.Instance.Tricks >= 50)
         {
             _videoText.text = "+$2500";
             _rewardAsked = 2500;
         }
-        else if (MonoSingleton<PersistenceEngine>.Instance.Tricks >= 20)
+        else if (PersistenceEngine.Instance.Tricks >= 20)
         {
             _videoText.text = "+$1000";
             _rewardAsked = 1000;
@@ -179,11 +179,11 @@ public class StoreScreenController : MenuController
         if (IronSource.Agent.isRewardedVideoAvailable())
         {
             _calledForRV = true;
-            MonoSingleton<IronSourceController>.Instance.ShowShopPlus100RewardedAd();
+            IronSourceController.Instance.ShowShopPlus100RewardedAd();
         }
         else
         {
-            MonoSingleton<CanvasController>.Instance.ShowNoRVWindow();
+            CanvasController.Instance.ShowNoRVWindow();
         }
     }
 
@@ -191,7 +191,7 @@ public class StoreScreenController : MenuController
     {
         IdleCheck.ReportAction();
 
-        MonoSingleton<IronSourceController>.Instance.ShowOfferwall();
+        IronSourceController.Instance.ShowOfferwall();
     }
 	#endregion
 }

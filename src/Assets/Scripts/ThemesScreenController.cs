@@ -7,7 +7,7 @@ public class ThemesScreenController : MenuController
 	protected override void OnEnable()
     {
 		base.OnEnable();
-		MonoSingleton<StoreController>.Instance.UpdateStore();
+		StoreController.Instance.UpdateStore();
 	}
 
 	#region Buttons
@@ -17,7 +17,7 @@ public class ThemesScreenController : MenuController
 	public void ButtonBack()
 	{
 		Disable(()=>{
-			MonoSingleton<CanvasController>.Instance.TransitionToTitleScreen();
+			CanvasController.Instance.TransitionToTitleScreen();
 		});
 	}
 	#endregion

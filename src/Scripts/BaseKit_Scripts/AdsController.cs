@@ -107,14 +107,14 @@ public class AdsController : MonoSingleton<AdsController>
 
         if (!isPaused)
         {
-            if (!_overrideFocusInterstitial && !MonoSingleton<GameController>.Instance.Playing)
+            if (!_overrideFocusInterstitial && !GameController.Instance.Playing)
             {
                 if (Debug.isDebugBuild)
                 {
                     Debug.Log("SLOPEY ADS: Trying to show a Lost Focus Interstitial.");
                 }
 
-                MonoSingleton<IronSourceController>.Instance.ShowFocusInterstitial();
+                IronSourceController.Instance.ShowFocusInterstitial();
             }
             else if (!_runningIAP)
             {
@@ -139,7 +139,7 @@ public class AdsController : MonoSingleton<AdsController>
                 Debug.Log("SLOPEY ADS: Trying to show an Idle Interstitial.");
             }
 
-            MonoSingleton<IronSourceController>.Instance.ShowIdleInterstitial();
+            IronSourceController.Instance.ShowIdleInterstitial();
         }
     }
 
@@ -181,7 +181,7 @@ public class AdsController : MonoSingleton<AdsController>
 
     private void GameOver()
     {
-        if (!MonoSingleton<SettingsController>.Instance.Ads)
+        if (!SettingsController.Instance.Ads)
         {
             return;
         }
@@ -196,7 +196,7 @@ public class AdsController : MonoSingleton<AdsController>
 
         if (timeElapsedSinceLastAd >= _minSecondsBetweenAds)
         {
-            MonoSingleton<IronSourceController>.Instance.ShowDeathInterstitial();
+            IronSourceController.Instance.ShowDeathInterstitial();
         }
     }
 
@@ -208,7 +208,7 @@ public class AdsController : MonoSingleton<AdsController>
 	
 	private void NoAdsPurchase(string id)
 	{
-		MonoSingleton<IronSourceController>.Instance.HideBanner();
+		IronSourceController.Instance.HideBanner();
 	}
 
     #endregion

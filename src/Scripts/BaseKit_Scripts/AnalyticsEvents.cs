@@ -47,22 +47,22 @@ public class AnalyticsEvents : MonoSingleton<AnalyticsEvents>
     #region Game Events
     private void GameStart()
     {
-        if (MonoSingleton<GameController>.Instance.Mode == GameMode.Endless)
+        if (GameController.Instance.Mode == GameMode.Endless)
         {
             GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "EndlessMode");
         }
         else
         {   
-            int level = MonoSingleton<LevelController>.Instance.CurrentLevel;
+            int level = LevelController.Instance.CurrentLevel;
             GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "LevelsMode", level.ToString());
         }
     }
 
     private void ProcessDeaths()
     {
-        if (MonoSingleton<GameController>.Instance.Mode == GameMode.Endless)
+        if (GameController.Instance.Mode == GameMode.Endless)
         {
-            GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "EndlessMode", MonoSingleton<ScoreController>.Instance.CurrentScore);
+            GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "EndlessMode", ScoreController.Instance.CurrentScore);
         }
     }
     #endregion
@@ -101,7 +101,7 @@ public class AnalyticsEvents : MonoSingleton<AnalyticsEvents>
 
     public void ButtonContinue()
     {
-        if (MonoSingleton<GameController>.Instance.Mode == GameMode.Endless)
+        if (GameController.Instance.Mode == GameMode.Endless)
         {
             GameAnalytics.NewDesignEvent("Button:Continue:EndlessMode");
         }
@@ -113,7 +113,7 @@ public class AnalyticsEvents : MonoSingleton<AnalyticsEvents>
 
      public void ButtonNoThanks()
     {
-        if (MonoSingleton<GameController>.Instance.Mode == GameMode.Endless)
+        if (GameController.Instance.Mode == GameMode.Endless)
         {
             GameAnalytics.NewDesignEvent("Button:NoThanks:EndlessMode");
         }

@@ -56,13 +56,13 @@ public class FacebookController : MonoBehaviour {
     {
         for (int i = 0; i < _reportInterstitialNumber.Length; i++)
         {
-            if (_reportInterstitialNumber[i] == MonoSingleton<PersistenceEngine>.Instance.InterstitialsViews)
+            if (_reportInterstitialNumber[i] == PersistenceEngine.Instance.InterstitialsViews)
             {
-                LogCustomEvent("interstitial_view", MonoSingleton<PersistenceEngine>.Instance.InterstitialsViews);
+                LogCustomEvent("interstitial_view", PersistenceEngine.Instance.InterstitialsViews);
 
                 if (Debug.isDebugBuild)
                 {
-                    Debug.Log("FACEBOOK CONTROLLER: Fired Event - interstitial_view" + MonoSingleton<PersistenceEngine>.Instance.InterstitialsViews);
+                    Debug.Log("FACEBOOK CONTROLLER: Fired Event - interstitial_view" + PersistenceEngine.Instance.InterstitialsViews);
                 }
 
                 break;
@@ -74,13 +74,13 @@ public class FacebookController : MonoBehaviour {
     {
         for (int i = 0; i < _reportCompletedRVsNumber.Length; i++)
         {
-            if (_reportCompletedRVsNumber[i] == MonoSingleton<PersistenceEngine>.Instance.RewardedVideosCompleted)
+            if (_reportCompletedRVsNumber[i] == PersistenceEngine.Instance.RewardedVideosCompleted)
             {
-                LogCustomEvent("rewarded_video_completed", MonoSingleton<PersistenceEngine>.Instance.RewardedVideosCompleted);
+                LogCustomEvent("rewarded_video_completed", PersistenceEngine.Instance.RewardedVideosCompleted);
 
                 if (Debug.isDebugBuild)
                 {
-                    Debug.Log("FACEBOOK CONTROLLER: Fired Event - rewarded_video_completed" + MonoSingleton<PersistenceEngine>.Instance.RewardedVideosCompleted);
+                    Debug.Log("FACEBOOK CONTROLLER: Fired Event - rewarded_video_completed" + PersistenceEngine.Instance.RewardedVideosCompleted);
                 }
 
                 break;

@@ -47,7 +47,7 @@ public class IAPController : MonoSingleton<IAPController>
 
     private void OnDidFinishProductsRequest(BillingProduct[] regProductsList, string error)
     {
-        MonoSingleton<CanvasController>.Instance.ProcessingScreenStatus(false);
+        CanvasController.Instance.ProcessingScreenStatus(false);
         
         if (error != null)
         {
@@ -72,7 +72,7 @@ public class IAPController : MonoSingleton<IAPController>
 
     private void OnDidFinishTransaction(BillingTransaction transaction)
     {
-        MonoSingleton<CanvasController>.Instance.ProcessingScreenStatus(false);
+        CanvasController.Instance.ProcessingScreenStatus(false);
         
         if (transaction != null)
         {
@@ -162,7 +162,7 @@ public class IAPController : MonoSingleton<IAPController>
                 OnIAPRequest(product.ProductIdentifier);
             }
             
-            MonoSingleton<CanvasController>.Instance.ProcessingScreenStatus(true);
+            CanvasController.Instance.ProcessingScreenStatus(true);
 
             if (Debug.isDebugBuild)
             {
