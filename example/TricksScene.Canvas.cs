@@ -74,8 +74,8 @@ public static partial class TricksScene
             Set(upgrades, field[i] + "Price", Label(kind[i] + " price", b.transform, ""), field[i] + "CurrentValue", Label(kind[i] + " value", b.transform, ""),
                 i == 3 ? "_OffliceCurrentLevel" : field[i] + "CurrentLevel", Label(kind[i] + " level", b.transform, ""));
             bubbles[i] = Label(kind[i] + " can buy", b.transform, "!").gameObject;
+            Set(buy[i].gameObject.AddComponent<ShineAcross>(), "_shineTransform", Img("Shine", b.transform).rectTransform);
         }
-        Set(buy[3].gameObject.AddComponent<ShineAcross>(), "_shineTransform", Img("Shine", buy[3].transform).rectTransform);
         Set(canBuy, "notifBubbles", bubbles, "buyBubbles", buy);
 
         // Continue (revive by video), store, daily reward, offline earnings, no-video window.

@@ -63,7 +63,7 @@ public class CurrencySpreadEffect : MonoBehaviour
 	{
 		currency.transform.rotation = Quaternion.identity;
 		currency.GetComponent<RectTransform>().anchoredPosition = _startPoint;
-		if (!_shouldRotate)
+		if (_shouldRotate)
 			Destroy(currency.GetComponent<RandomRotate>());
 		currency.SetActive(false);
 	}

@@ -79,7 +79,7 @@ public class StoreItem : ScriptableObject, System.IComparable
             else if (c.UnlockBy == Unlock.None)
                 return 1;
             else
-                return 0;
+                return UnlockBy.CompareTo(c.UnlockBy);
         }
     }
 }

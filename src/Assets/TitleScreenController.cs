@@ -512,7 +512,7 @@ public class TitleScreenController : MenuController
     void UpdateDiamondCounter(int currency)
     {
         int prevValue;
-        int.TryParse(_currency.text, out prevValue);
+        int.TryParse(_currency.text.TrimStart('$'), out prevValue);
         if (currency > prevValue)
         {
             float delay = 0.5f;

@@ -65,12 +65,13 @@ public class SocialAccountsController : MonoSingleton<SocialAccountsController>
 
         _appVisiting = app;
         _externalAppCalled = true;
+        _leftApp = false;
 
         switch (app)
         {
             case SocialAccount.Facebook:
                 aux = (userID != string.Empty) ? userID : _facebookPageName;
-                mobileURLScheme = "fb://profile/" + _facebookPageID;
+                mobileURLScheme = "fb://profile/" + ((userID != string.Empty) ? userID : _facebookPageID);
                 httpURL = "https://www.facebook.com/" + aux;
                 break;
             case SocialAccount.Twitter:

@@ -11,6 +11,7 @@ public class OutwardTextEffect : MonoBehaviour
     [SerializeField] private float _animationDuration;
     private TextMeshProUGUI _label;
     private float _originalFontSize;
+    private Sequence _sequence;
 
     private void Awake ()
     {
@@ -31,10 +32,11 @@ public class OutwardTextEffect : MonoBehaviour
         var endColor = _label.color;
         endColor.a = 0;
 
-        var sequence = DOTween.Sequence ();
+        if (_sequence != null) _sequence.Kill ();
+        _sequence = DOTween.Sequence ();
         float endFontSize = _label.fontSize + (_label.fontSize * _scalePct);
-        sequence.Append (_label.DOColor (endColor, _animationDuration));
-        sequence.Join (DOTween.To (() => _label.fontSize, x => _label.fontSize = x, endFontSize, _animationDuration));
+        _sequence.Append (_label.DOColor (endColor, _animationDuration));
+        _sequence.Join (DOTween.To (() => _label.fontSize, x => _label.fontSize = x, endFontSize, _animationDuration));
     }
 
 }

@@ -56,7 +56,7 @@ public class ScaleRotateEffect : MonoBehaviour
         var rotationSequence = DOTween.Sequence ();
         rotationSequence.Append (rectTransform.DOLocalRotate (_rotationVector * _maxRotation, _rotationDuration / 2));
         rotationSequence.Append (rectTransform.DOLocalRotate (_rotationVector * -_maxRotation, _rotationDuration));
-        rotationSequence.Append (rectTransform.DOLocalRotate (_rotationVector * _maxRotation, _rotationDuration / 2));
+        rotationSequence.Append (rectTransform.DOLocalRotate (Vector3.zero, _rotationDuration / 2));
         rotationSequence.SetLoops (-1);
     }
 }

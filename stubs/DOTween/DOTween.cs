@@ -140,6 +140,11 @@ namespace DG.Tweening
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
     }
 
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tween t) => t.killed = true;
+    }
+
     public static class DOTween
     {
         static readonly List<Tween> playing = new List<Tween>();

@@ -34,6 +34,11 @@ public class ContinueScreenController : MenuController {
         _restarting = false;
     }
 
+    void OnDisable() {
+        IronSourceEvents.onRewardedVideoAdClosedEvent -= OnRewardedVideoClosed;
+        IronSourceEvents.onRewardedVideoAdRewardedEvent -= OnRewardReceived;
+    }
+
 
     private void OnRewardReceived(IronSourcePlacement placement) {
         if (_calledForReviveRV) {

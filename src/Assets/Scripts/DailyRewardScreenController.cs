@@ -51,6 +51,7 @@ public class DailyRewardScreenController : MenuController {
             NotificationsController.Instance.UnscheduleDailyRewardNotification();
         }
         base.Awake();
+        if (PersistenceEngine.Instance.DailyRewardPosition >= _fifthDayPrizes.Length * 5) return; // every prize is claimed: the screen stays hidden
         _diamondsLabel.text = "$" + PersistenceEngine.Instance.Currency;
         UnityEngine.UI.Image[] images = new UnityEngine.UI.Image[] { _dayOneImage, _dayTwoImage, _dayThreeImage, _dayFourImage, _dayFiveImage };
         Sprite[] doneSprites = new Sprite[] { _dayOneDone, _dayTwoDone, _dayThreeDone, _dayFourDone, _dayFiveDone };

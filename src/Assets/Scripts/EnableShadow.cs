@@ -24,7 +24,7 @@ public class EnableShadow : MonoBehaviour
         }
 
         // disable shadows if out of distance
-        if(transform.position.z < Camera.main.transform.position.z - 20 || transform.position.z > Camera.main.transform.position.z + 20)
+        else if(transform.position.z < Camera.main.transform.position.z - 20 || transform.position.z > Camera.main.transform.position.z + 20)
         {
             _shadowProjector.enabled = false;
         }

@@ -108,7 +108,7 @@ public class GameOverScreenController : MenuController {
     }
 
     public void ButtonRestart() {
-        if (!_restarting) {
+        if (!_restarting && _allowRestart) {
             _restarting = true;
             CancelInvoke();
             if (_allowRestart) {

@@ -310,7 +310,7 @@ public class PlayerController : MonoBehaviour
 
     void dead()
     {
-        targetAngle = Quaternion.Euler(transform.rotation.x + 6.099f, transform.rotation.y + -35.179f, transform.rotation.z + -78.773f);
+        targetAngle = Quaternion.Euler(transform.eulerAngles.x + 6.099f, transform.eulerAngles.y + -35.179f, transform.eulerAngles.z + -78.773f);
         Crash = true;
         smoke.SetActive(true);
 

@@ -27,8 +27,8 @@ public class GUIHorizontalMovement : MonoBehaviour
     {
         _image = GetComponent<Image>();
         _spriteWidth = _image.sprite.bounds.size.x * _image.rectTransform.localScale.x;
-        _minX = _image.rectTransform.anchoredPosition.x;
-        _maxX = _startingDirection == Direction.Left ? _minX - _distance : _minX + _distance;
+        _minX = _image.rectTransform.anchoredPosition.x - (_startingDirection == Direction.Left ? _distance : 0f);
+        _maxX = _minX + _distance;
         _movingLeft = _startingDirection == Direction.Left ? true : false;
         _originalPosition = _image.rectTransform.anchoredPosition;
         _travelingPosition = _originalPosition;

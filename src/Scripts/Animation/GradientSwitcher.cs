@@ -20,7 +20,6 @@ public class GradientSwitcher : MonoSingleton<GradientSwitcher>
     private Material _pillarMaterial;
     private float _originalFixedDeltaTime;
     private Material _skyboxGradient;
-    private float _currentTime;
     private int _gradientIndex;
     private Gradient[] _shuffledGradients;
     private Color[] _shuffledPillarColors;
@@ -146,28 +145,28 @@ public class GradientSwitcher : MonoSingleton<GradientSwitcher>
 
     private IEnumerator SwitchToColors(Color fromTopColor, Color fromMiddleColor, Color fromBottomColor, Color toTopColor, Color toMiddleColor, Color toBottomColor)
     {
-        _currentTime = 0f;
-        while (_currentTime <= _switchTime)
+        float currentTime = 0f;
+        while (currentTime <= _switchTime)
         {
-            float normalizedTime = _currentTime / _switchTime;
+            float normalizedTime = currentTime / _switchTime;
             _skyboxGradient.SetColor("_TopColor", Color.Lerp(fromTopColor, toTopColor, _switchEasing.Evaluate(normalizedTime)));
             _skyboxGradient.SetColor("_MiddleColor", Color.Lerp(fromMiddleColor, toMiddleColor, _switchEasing.Evaluate(normalizedTime)));
             _skyboxGradient.SetColor("_BottomColor", Color.Lerp(fromBottomColor, toBottomColor, _switchEasing.Evaluate(normalizedTime)));
 
-            _currentTime += Time.deltaTime;
+            currentTime += Time.deltaTime;
             yield return null;
         }
     }
 
     private IEnumerator SwitchPillarColors(Color fromColor, Color toColor)
     {
-        _currentTime = 0f;
-        while (_currentTime <= _switchTime)
+        float currentTime = 0f;
+        while (currentTime <= _switchTime)
         {
-            float normalizedTime = _currentTime / _switchTime;
+            float normalizedTime = currentTime / _switchTime;
             _pillarMaterial.SetColor("_Color", Color.Lerp(fromColor, toColor, _switchEasing.Evaluate(normalizedTime)));
 
-            _currentTime += Time.deltaTime;
+            currentTime += Time.deltaTime;
             yield return null;
         }
         _switching = false;

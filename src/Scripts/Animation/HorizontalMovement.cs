@@ -24,8 +24,8 @@ public class HorizontalMovement : MonoBehaviour
     private void Start()
     {
         _spriteWidth = GetComponent<SpriteRenderer>().bounds.size.x * transform.localScale.x;
-        _minX = transform.localPosition.x;
-        _maxX = _startingDirection == Direction.Left ? _minX - _distance : _minX + _distance;
+        _minX = transform.localPosition.x - (_startingDirection == Direction.Left ? _distance : 0f);
+        _maxX = _minX + _distance;
         _movingLeft = _startingDirection == Direction.Left ? true : false;
         _originalPosition = transform.localPosition;
         _travelingPosition = _originalPosition;

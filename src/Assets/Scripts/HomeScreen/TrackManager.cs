@@ -57,7 +57,7 @@ public class TrackManager : MonoSingleton<TrackManager>
     void Spawn(bool first = false)
     {
         //Until the segementcount is at config variable, spawn segments
-        for (int i = 0; i < seg_num - currentSegments.Count; i++)
+        for (int i = currentSegments.Count; i < seg_num; i++)
         {
             // Checks if a segment was spawned previously, spawns it
             if (currentSegments.Count == 0)
@@ -93,7 +93,7 @@ public class TrackManager : MonoSingleton<TrackManager>
             Vector3 posToSpawnNextSeg = currentSegments[currentSegments.Count - 1].transform.TransformPoint(segEnd.localPosition);
             if (SegOverallCount < EndPos)
             {
-                spawnedSeg = Instantiate(Curr_segs[Random.Range(3, Level1_Segs.Length)], posToSpawnNextSeg, Quaternion.identity);
+                spawnedSeg = Instantiate(Curr_segs[Random.Range(3, Curr_segs.Length)], posToSpawnNextSeg, Quaternion.identity);
                 spawnedSeg.transform.SetParent(transform);
                 currentSegments.Add(spawnedSeg);
             }
@@ -112,7 +112,7 @@ public class TrackManager : MonoSingleton<TrackManager>
         }
         else
         {
-            spawnedSeg = Instantiate(Curr_segs[Random.Range(3, Level1_Segs.Length)], Vector3.zero, Quaternion.identity);
+            spawnedSeg = Instantiate(Curr_segs[Random.Range(3, Curr_segs.Length)], Vector3.zero, Quaternion.identity);
             spawnedSeg.transform.SetParent(transform);
             currentSegments.Add(spawnedSeg);
         }
@@ -122,7 +122,7 @@ public class TrackManager : MonoSingleton<TrackManager>
     {
         if (canSpawn == true)
         {
-            for (int i = 0; i < currentSegments.Count; i++)
+            for (int i = currentSegments.Count - 1; i >= 0; i--)
             {
                 Transform segEnd = currentSegments[i].transform.GetChild(0);
                 if (currentSegments[i].transform.TransformPoint(segEnd.localPosition).z <

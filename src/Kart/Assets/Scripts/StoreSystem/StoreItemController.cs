@@ -194,6 +194,7 @@ public class StoreItemController : MonoBehaviour
 
     private void ActionInstagram()
     {
+        SocialAccountsController.OnAccountVisited -= AccountVisited;
         SocialAccountsController.OnAccountVisited += AccountVisited;
         SocialAccountsController.Instance.OpenInstagram(string.Empty);
     }
@@ -383,7 +384,7 @@ public class StoreItemController : MonoBehaviour
                 {
                     EnableClaimButton();
                 }
-                else { }
+                else { _actionImage.sprite = _unlockImage; }
             }
             else
             {

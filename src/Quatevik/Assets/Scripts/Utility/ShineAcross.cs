@@ -26,8 +26,8 @@ public class ShineAcross : MonoBehaviour
         _transform = GetComponent<RectTransform>();
         if (_canvas == null) _canvas = GetComponentInParent<Canvas>();
 
-        _imageWidth = _transform.rect.width * _canvas.scaleFactor;
-        _shineWidth = _shineTransform.rect.width * _canvas.scaleFactor;
+        _imageWidth = _transform.rect.width;
+        _shineWidth = _shineTransform.rect.width;
         _destination = _imageWidth + _shineWidth;
 
         if (_direction == Direction.RightToLeft) _destination *= -1f;
