@@ -12,9 +12,12 @@ public class JobTests : GameTest
     public void StartShowsTheDailyRewardThenTheTitleWithCoinsHighscoreAndLevel()
     {
         Assert.True(Printed("[IronSource] init"));
+        Assert.Equal(8, TrackManager.Instance.transform.childCount);
         Do("wait 2");
         Assert.StartsWith("screen: TopBar, DailyReward", Screen());
-        Do("click Claim", "wait 3", "click Close", "wait 2");
+        Do("click Claim", "wait 3", "click Close", "wait 0.6");
+        Assert.True(GameObject.Find("Hand").transform.localPosition.x < -20);
+        Do("wait 1.4");
         string title = Screen();
         Assert.StartsWith("screen: TopBar, Title", title);
         Assert.Contains("Coins: $50", title);
@@ -26,6 +29,9 @@ public class JobTests : GameTest
     public void UpgradesAreBoughtWithCoinsAtARisingPrice()
     {
         ToTitle();
+        PersistenceEngine.Instance.Currency = 0;
+        Do("wait 0.1");
+        Assert.False(GameObject.Find("Speed").GetComponent<ShineAcross>().CanLoop);
         PersistenceEngine.Instance.Currency = 200;
         Do("click Speed");
         Assert.Equal(150, PersistenceEngine.Instance.Currency);
@@ -52,6 +58,7 @@ public class JobTests : GameTest
         Assert.Contains(NotificationService.Scheduled, n => n.AlertBody.Contains("$100"));
         Do("wait 1", "click Double", "wait 3");
         Assert.Equal(100, PersistenceEngine.Instance.Currency);
+        foreach (Transform coin in GameObject.Find("CurrencyEffect").transform) Assert.Null(coin.GetComponent<RandomRotate>());
         Assert.StartsWith("screen: TopBar, Title", Screen());
     }
 
@@ -140,6 +147,10 @@ public class JobTests : GameTest
         Do("click Twitter", "pause", "wait 2", "resume", "wait 1");
         Assert.True(Printed("[Application] OpenURL twitter://user?screen_name="));
         Assert.False(Printed("[Application] OpenURL https://www.twitter.com/"));
+        Do("pause", "resume", "click Facebook", "wait 2");
+        Assert.True(Printed("[Application] OpenURL https://www.facebook.com/"));
+        SocialAccountsController.Instance.OpenFacebook("4");
+        Assert.True(Printed("[Application] OpenURL fb://profile/4"));
     }
 
     [Fact]
@@ -262,6 +273,7 @@ public class JobTests : GameTest
         ToTitle();
         Do("click Start");
         Assert.Contains("Continue", RideUntilCrash());
+        Assert.True(Quaternion.Angle(GameObject.Find("Player").transform.rotation, Quaternion.Euler(6.099f, -35.179f, -78.773f)) > 30);
         Do("click Continue", "wait 2");
         Assert.True(GameController.Instance.Playing);
         Assert.False(GameController.Instance.ReviveAvailable);
@@ -289,8 +301,9 @@ public class JobTests : GameTest
         Assert.Equal(4, PersistenceEngine.Instance.StoreItems["Bike_Cruiser"].RVCounter);
         Do("click Cruiser", "wait 1");
         Assert.False(PersistenceEngine.Instance.StoreItems["Bike_Cruiser"].Locked);
-        Do("click Dirt", "pause", "resume", "wait 2");
+        Do("click Dirt", "click Dirt", "pause", "resume", "wait 2");
         Assert.False(PersistenceEngine.Instance.StoreItems["Bike_Dirt"].Locked);
+        Assert.Equal(1, CountPrinted("[GameAnalytics] design Unlock:Dirt"));
         Do("click Veteran", "wait 1");
         Assert.Contains("ChallengePopup", ActiveScreens());
         Do("click OK", "click Riders", "wait 1");
@@ -302,8 +315,10 @@ public class JobTests : GameTest
     public void EffectsRunInTheFrameLoopAndTheGameOverAndThemesScreensWorkWhenShown()
     {
         ToTitle();
-        TricksScene.Screens.First(screen => screen.name == "GameOver").SetActive(true);
+        GameObject gameOver = TricksScene.Screens.First(screen => screen.name == "GameOver");
+        gameOver.SetActive(true);
         Do("wait 1.5");
+        Assert.True(((RectTransform)gameOver.transform.Find("Instructions")).anchoredPosition.x < -20);
         Assert.Contains("Seconds: 4", Screen());
         Assert.Contains(" Revive,", ButtonsOnScreen());
         Do("wait 5");
@@ -322,7 +337,9 @@ public class JobTests : GameTest
 
         Color sky = RenderSettings.skybox.GetColor("_TopColor");
         GradientSwitcher.Instance.Switch();
-        Do("wait 1");
+        Do("wait 0.55");
+        Assert.InRange(RenderSettings.skybox.GetColor("_TopColor").r, 0.2f, 0.8f);
+        Do("wait 0.5");
         Assert.NotEqual(sky, RenderSettings.skybox.GetColor("_TopColor"));
 
         Transform cloud = GameObject.Find("Cloud").transform, camera = Camera.main.transform;
@@ -331,5 +348,17 @@ public class JobTests : GameTest
         Assert.NotEqual(cloudZ, cloud.position.z);
         Assert.True(camera.position.z > cameraZ + 20);
         Assert.True(Math.Abs(GameObject.Find("Player").transform.position.z - camera.position.z) < 30);
+
+        gameOver.SetActive(false);
+        gameOver.SetActive(true);
+        Do("wait 1", "click Revive", "wait 1");
+        gameOver.SetActive(true);
+        Do("click Restart", "wait 1", "click Restart", "wait 1");
+        Assert.DoesNotContain("GameOver", ActiveScreens());
+
+        Transform racer = UnityEngine.Object.FindObjectsOfType<EnableShadow>().First(shadow => shadow.name != "Player").transform;
+        racer.position = camera.position + new Vector3(0, 10, 0);
+        Do("wait 0.05");
+        Assert.False(racer.GetComponent<ShadowProjector>().enabled);
     }
 }

@@ -51,7 +51,7 @@ public class RuleTests : GameTest
             return item;
         }
         StoreItem free = Item(StoreItem.Unlock.None, 0), cheap = Item(StoreItem.Unlock.Currency, 300), dear = Item(StoreItem.Unlock.Currency, 1500);
-        StoreItem[] items = { dear, cheap, free };
+        StoreItem[] items = { dear, Item(StoreItem.Unlock.IAP, 0), cheap, free };
         Array.Sort(items);
         Assert.Same(free, items[0]);
         Assert.True(Array.IndexOf(items, cheap) < Array.IndexOf(items, dear));
