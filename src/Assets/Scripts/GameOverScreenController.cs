@@ -108,10 +108,10 @@ public class GameOverScreenController : MenuController {
     }
 
     public void ButtonRestart() {
-        if (!_restarting && _allowRestart) {
-            _restarting = true;
-            CancelInvoke();
+        if (!_restarting) {
             if (_allowRestart) {
+                _restarting = true;
+                CancelInvoke();
                 Disable(() => {
                     CanvasController.Instance.TransitionToGame();
                 });
